@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CatalogHandler : MonoBehaviour
+{
+	public DisplayCatalog DisplaySceneCatalog;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LanguageHandler : MonoBehaviour 
+{
+	public LanguageFunction LanguageChanged = null;
+}
