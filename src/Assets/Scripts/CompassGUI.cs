@@ -4,39 +4,21 @@ using UnityEngine;
     /// <summary>
     /// Display GUI element for compass menu
     /// </summary>
-    public class CompassGUI : MonoBehaviour
+    public partial class CompassGUI : MonoBehaviour
     {
 		[System.Serializable]
         /// <summary>
         /// Structure to keep GUI parameters
         /// </summary>
-        public class CompassParameters
+        public partial class CompassParameters
         {
-			protected Rect mReference ;
             public TelverioTools.RelativeButton Button;
-
-			public Rect Reference
-			{
-				get { return mReference ; }
-				set 
-				{ 
-					mReference = value ;
-
-					Button.updateSize(mReference) ;
-				}
-			}
 		}
 
-        public CompassParameters Parameters;
-		
-        void Start()
-        {
-        }
-
         /// <summary>
-        /// Display the GUI
+        /// Display the store link
         /// </summary>
-        public void Display()
+        private void DisplayStoreLink()
         {
             
             //Display the button in the corresponding area

@@ -53,6 +53,9 @@ public class TelverioManager : MonoBehaviour
             sManager = this;
             //manage path
             ParseConfig         (Application.dataPath +"/Config/config.xml");
+            ParseCatalogs       (Application.dataPath +"/Config/catalogue.xml");
+            ParseIHMs           (Application.dataPath +"/Config/ihm.xml");
+            ParseScenarios      (Application.dataPath +"/Config/scenarios.xml");
         }
     }
     

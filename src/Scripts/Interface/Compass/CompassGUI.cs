@@ -1,9 +1,8 @@
 using UnityEngine;
 
-public class CompassGUI : MonoBehaviour
+public partial class CompassGUI : MonoBehaviour
 {
-	[System.Serializable]
-	public class CompassParameters
+	public partial class CompassParameters
 	{
 		public Texture Alpha;
 		public TelverioTools.RelativeButton rectangle;
@@ -21,6 +20,7 @@ public class CompassGUI : MonoBehaviour
 			{
 				this.mReference = value;
 				this.rectangle.updateSize(this.mReference,this.Alpha);
+				this.Button.updateSize(this.mReference);
 			}
 		}
 	};
@@ -39,5 +39,6 @@ public class CompassGUI : MonoBehaviour
 	public void Display()
 	{
 		GUI.DrawTexture(this.Parameters.rectangle.Position, Parameters.Ambisonos.Icon, ScaleMode.ScaleAndCrop, true);
+		DisplayStoreLink();
 	}
 }

@@ -431,6 +431,16 @@ public class TelverioTools
 		/// </summary>
 		/// <param name="pScreenSize">P screen dimensions</param>
 		public void updateSize(Rect pScreenSize)
+		{
+			updateSize(pScreenSize, Icon);
+		}
+
+		/// <summary>
+		/// Compute new position, sized from the given texture
+		/// </summary>
+		/// <param name="pScreenSize">P screen dimensions</param>
+		/// <param name="Icon">Texture giving the size</param>
+		public void updateSize(Rect pScreenSize, Texture Icon)
 		{	
 			Vector2 vOrigin = Vector2.zero;
 			vOrigin.x = Origin.x * pScreenSize.width + pScreenSize.x;
@@ -930,7 +940,12 @@ public class TelverioTools
 		/// <summary>
 		/// The scenario scene type
 		/// </summary>
-		SCENARIO
+		SCENARIO,
+
+		/// <summary>
+		/// The catalog scene type showing the solution's 3D model
+		/// </summary>
+		TYPOGRAPHY_3D
 	}
 	
 	/// <summary>

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BillboardHandler : MonoBehaviour
+{
+	public BillboardClick HandleBillboardClick;
+}
