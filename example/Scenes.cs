@@ -220,6 +220,28 @@ public static partial class Scenes
 			lBar.PhotoStack = lScenario;
 			lLauncher.MenuBar = lBar;
 		}
+
+		VolumeGUI lVolume = lMenu.AddComponent<VolumeGUI>();
+		lVolume.buttonTex = Blank(34, 45);
+		lVolume.sliderTex = Blank(34, 213);
+		lVolume.cursorTex = Blank(33, 15);
+		CasqueGUI lCasque = lMenu.AddComponent<CasqueGUI>();
+		lCasque.Texte.Button.Lang = Blank(96, 128);
+		lCasque.Texte.Button.En = Blank(96, 127);
+		lCasque.imageTex = Blank(97, 128);
+		lCasque.arrowLeftTex = Blank(34, 44);
+		lCasque.arrowRightTex = Blank(35, 44);
+
+		QuitManager lQuit = new GameObject("QuitManager").AddComponent<QuitManager>();
+		lQuit.Button = Blank(48, 48);
+		lQuit.ButtonRect = new Rect(0.94f, 0, 0.06f, 0.08f);
+		DebugActivator lDebug = new GameObject("DebugActivator").AddComponent<DebugActivator>();
+		lDebug.DebugRect = new Rect(0, 0, 60, 60);
+		lDebug.ZoneWidth = 20;
+		new GameObject("Fps").AddComponent<Fps>();
+		ChooseLanguage lChoose = new GameObject("ChooseLanguage").AddComponent<ChooseLanguage>();
+		lChoose.LocalStartScene = "Home";
+		lChoose.EnglishStartScene = "Home";
 	}
 
 	private static StackGUI Stack(string pName)
@@ -253,6 +275,9 @@ public static partial class Scenes
 		NavigationManager lNavigation = lCameraObject.AddComponent<NavigationManager>();
 		lNavigation.Settings.Type = TelverioTools.NavigationSettings.NavigationType.NONE;
 		lNavigation.Settings.InitialPosition = lCameraObject;
+		iPhoneScaled lCameraScaled = lCameraObject.AddComponent<iPhoneScaled>();
+		lCameraScaled.IsCamera = true;
+		lCameraScaled.NewNormalizedRect = new Rect(0, 0.05f, 1, 0.9f);
 		CameraScenario2 lCamera = lCameraObject.AddComponent<CameraScenario2>();
 		lCamera.Position = CameraScenario2.CameraPosition.LEFT;
 		lCamera.TransitionSize = new Rect(0, 0, 0.1f, 1);
@@ -261,6 +286,8 @@ public static partial class Scenes
 
 		GameObject lHouse = Solid("HouseButton", null, new Vector3(-3, -0.5f, 0), new Vector3(3, 3, 1));
 		Animation lHouseAnim = Animated(lHouse, "house_turn", 2);
+		iPhoneScaled lHouseScaled = lHouse.AddComponent<iPhoneScaled>();
+		lHouseScaled.NewTransform = Place("HouseButtonIPhone", new Vector3(-3, -0.2f, 0), new Vector3(2.6f, 2.6f, 1));
 		GameObject lPhotos = Solid("PhotosButton", null, new Vector3(3, -0.5f, 0), new Vector3(3, 3, 1));
 		Animation lPhotosAnim = Animated(lPhotos, "photo_explode", 1.5f);
 		StackPhotosScenario lStackPhotos = lPhotos.AddComponent<StackPhotosScenario>();
