@@ -32,4 +32,35 @@ public class StartTests
 		Assert.Equal("Double.png", lCopy.Scenarios["Cloison"].Countries["Fr"].Samples["Double"].MessagePath);
 		Assert.Equal("Info.png", lCopy.IHM.Popups["Info"].PopupPath);
 	}
+
+	[Theory]
+	[InlineData(SystemLanguage.English, "En")]
+	[InlineData(SystemLanguage.French, "Fr")]
+	[InlineData(SystemLanguage.Italian, "It")]
+	[InlineData(SystemLanguage.Portuguese, "Pt")]
+	[InlineData(SystemLanguage.Spanish, "Sp")]
+	[InlineData(SystemLanguage.German, "En")]
+	public void SystemLanguageMapsToConfigurationCode(SystemLanguage pLanguage, string pCode)
+	{
+		Host.Reset();
+		Host.SystemLanguage = pLanguage;
+		TelverioLauncher lLauncher = new GameObject("TelverioLauncher").AddComponent<TelverioLauncher>();
+		Assert.Equal(pCode, lLauncher.CurrentLanguage);
+	}
+
+	[Theory]
+	[InlineData(1280, 720, 160, 0, 960, 720)]
+	[InlineData(1024, 1024, 0, 128, 1024, 768)]
+	[InlineData(1024, 768, 0, 0, 1024, 768)]
+	public void ScreenAreaKeepsTheRatio(int pWidth, int pHeight, float pX, float pY, float pAreaWidth, float pAreaHeight)
+	{
+		Host.Reset();
+		Host.ScreenWidth = pWidth;
+		Host.ScreenHeight = pHeight;
+		TelverioMainCamera lCamera = new TelverioMainCamera();
+		lCamera.Ratio = new Vector2(1024, 768);
+		lCamera.ComputeRect();
+		Rect lArea = lCamera.ScreenSize;
+		Assert.Equal(new float[] { pX, pY, pAreaWidth, pAreaHeight }, new float[] { lArea.x, lArea.y, lArea.width, lArea.height }, (a, b) => System.Math.Abs(a - b) < 0.01f);
+	}
 }

@@ -302,6 +302,12 @@ public class HomeManagerV2 : MonoBehaviour
 	// Handler from BillboardHandler
    	public void BillboardClick(Billboard2D billboard)
    	{
+        if (System.Array.IndexOf(CatalogBillboards, billboard) >= 0)
+        {
+            BillboardClickLanguage(billboard);
+            return;
+        }
+
         ConfigurationManager.StackMenu lStackMenu = TelverioLauncher.Instance.ConfigManager.StackMenus[billboard.Stack];
 
         foreach (ConfigurationManager.ButtonStackMenu scene in lStackMenu.Scenes)
