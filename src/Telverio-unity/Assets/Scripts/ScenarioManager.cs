@@ -171,8 +171,6 @@ public class ScenarioManager : MonoBehaviour
         mSolutionMessages = new Dictionary<string, Texture2D>();
         mSolutionIcons = new Dictionary<string, Texture2D>();
 
-        PlaySound(true);
-
         Debug.Log("Scenario name : " + name);
         ConfigurationManager.Scenario lScenario = TelverioLauncher.Instance.ConfigManager.Scenarios[name];
 
@@ -185,6 +183,8 @@ public class ScenarioManager : MonoBehaviour
         {
             mSolutionsList.Add(lSolution.Name);
         }
+
+        PlaySound(true);
 
         IDictionary<string, string> lSoundURLs = new Dictionary<string, string>();
 
@@ -389,6 +389,7 @@ public class ScenarioManager : MonoBehaviour
         CloisonManager.transitionType = CameraScenario2.TransitionType.SCENE;
 
         mFromFiltred = true;
+        if (TransitionCamera != null) TransitionCamera.gameObject.active = true;
         yield return StartCoroutine(ListenerManager.CloseTransition());
         ListenerManager.DesactivateCamera();
         EmetorManager.ActivateCamera();
@@ -418,6 +419,7 @@ public class ScenarioManager : MonoBehaviour
         CloisonManager.transitionType = CameraScenario2.TransitionType.SCENE;
 
         mToFiltred = true;
+        if (TransitionCamera != null) TransitionCamera.gameObject.active = true;
         yield return StartCoroutine(EmetorManager.CloseTransition());
         EmetorManager.DesactivateCamera();
         ListenerManager.ActivateCamera();
