@@ -184,31 +184,30 @@ public static partial class Scenes
 		ldBMeter.backgroundHeight = 62;
 
 		GameObject lMenu = new GameObject("MenuBar");
+		iPadMenuBarGUI lBar;
 		if (Host.Platform == RuntimePlatform.IPhonePlayer)
 		{
-			iPhoneMenuBarGUI lBar = lMenu.AddComponent<iPhoneMenuBarGUI>();
-			lBar.backgroundTex = Blank(1024, 79);
-			lBar.PopupFiletTex.Icon = Blank(4, 60);
-			lBar.PopupFiletTex.Position = new Rect(0.9f, 0.91f, 0.004f, 0.08f);
-			lBar.PopupFiletTex.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
-			lBar.SeperationTex.Icon = Blank(6, 62);
-			lBar.SeperationTex.Position = new Rect(0.1f, 0.91f, 0.006f, 0.08f);
-			lBar.SeperationTex.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
-			MenuParameters(lBar.LinkMenu, lBar.PopupMenu, lBar.dBMeterMenu, ldBCamera);
-			lBar.MaisonStack = lCatalog;
-			lBar.PhotoStack = lScenario;
+			iPhoneMenuBarGUI lPhone = lMenu.AddComponent<iPhoneMenuBarGUI>();
+			lPhone.backgroundTex = Blank(1024, 79);
+			lPhone.PopupFiletTex.Icon = Blank(4, 60);
+			lPhone.PopupFiletTex.Position = new Rect(0.9f, 0.91f, 0.004f, 0.08f);
+			lPhone.PopupFiletTex.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
+			lPhone.SeperationTex.Icon = Blank(6, 62);
+			lPhone.SeperationTex.Position = new Rect(0.135f, 0.91f, 0.006f, 0.08f);
+			lPhone.SeperationTex.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
+			lBar = lPhone;
+			lBar.PopupMenu.Button.Origin = new Vector2(0.9f, 0);
+			lBar.PopupMenu.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.TOP_RIGHT;
 		}
 		else
 		{
-			iPadMenuBarGUI lBar = lMenu.AddComponent<iPadMenuBarGUI>();
-			lBar.Mode = iPadMenuBarGUI.DisplayMode.HOME;
+			lBar = lMenu.AddComponent<iPadMenuBarGUI>();
 			lBar.Background.Icon = Blank(1024, 80);
 			lBar.Background.Origin = new Vector2(0, 1);
 			lBar.Background.Anchor = TelverioTools.RelativeButton.AnchorPoint.BOTTOM_LEFT;
-			MenuParameters(lBar.LinkMenu, lBar.PopupMenu, lBar.dBMeterMenu, ldBCamera);
 			lBar.CompassMenu.Alpha = Blank(90, 70);
-			lBar.CompassMenu.rectangle.Origin = new Vector2(0.5f, 0.5f);
-			lBar.CompassMenu.rectangle.Anchor = TelverioTools.RelativeButton.AnchorPoint.CENTER;
+			lBar.CompassMenu.rectangle.Origin = new Vector2(0.93f, 0.5f);
+			lBar.CompassMenu.rectangle.Anchor = TelverioTools.RelativeButton.AnchorPoint.RIGHT;
 			lBar.CompassMenu.Ambisonos = lMenu.AddComponent<SphereProjection>();
 			lBar.CompassMenu.Ambisonos.Icon = Blank(92, 72);
 			lBar.CompassMenu.Button.Icon = Blank(56, 56);
@@ -216,10 +215,20 @@ public static partial class Scenes
 			lBar.CompassMenu.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.RIGHT;
 			lBar.hasLanguageMenu = true;
 			lBar.LanguageMenu = lLanguage;
-			lBar.MaisonStack = lCatalog;
-			lBar.PhotoStack = lScenario;
-			lLauncher.MenuBar = lBar;
+			lBar.PopupMenu.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.TOP_LEFT;
 		}
+		lBar.Mode = iPadMenuBarGUI.DisplayMode.HOME;
+		lBar.LinkMenu.Button.Icon = Blank(64, 64);
+		lBar.LinkMenu.Button.Origin = new Vector2(1, 0);
+		lBar.LinkMenu.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.TOP_RIGHT;
+		lBar.PopupMenu.Name = "Info";
+		lBar.PopupMenu.Button.Icon = Blank(62, 62);
+		lBar.PopupMenu.PopupTexture.Position = new Rect(0.1f, 0.1f, 0.8f, 0.7f);
+		lBar.PopupMenu.PopupTexture.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
+		lBar.dBMeterMenu.dBCamera = ldBCamera;
+		lBar.MaisonStack = lCatalog;
+		lBar.PhotoStack = lScenario;
+		lLauncher.MenuBar = lBar;
 
 		VolumeGUI lVolume = lMenu.AddComponent<VolumeGUI>();
 		lVolume.buttonTex = Blank(34, 45);
@@ -251,20 +260,6 @@ public static partial class Scenes
 		lStack.AnimationDuration = 0.5f;
 		lStack.Button.Anchor = TelverioTools.RelativePosition.AnchorPoint.TOP_LEFT;
 		return lStack;
-	}
-
-	private static void MenuParameters(LinkGUI.LinkParameters pLink, PopupGUI.PopupParameters pPopup, dBMeterGUI.dBMeterParameters pdBMeter, Camera pdBCamera)
-	{
-		pLink.Button.Icon = Blank(64, 64);
-		pLink.Button.Origin = new Vector2(1, 0);
-		pLink.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.TOP_RIGHT;
-		pPopup.Name = "Info";
-		pPopup.Button.Icon = Blank(62, 62);
-		pPopup.Button.Origin = new Vector2(0, 0);
-		pPopup.Button.Anchor = TelverioTools.RelativeButton.AnchorPoint.TOP_LEFT;
-		pPopup.PopupTexture.Position = new Rect(0.1f, 0.1f, 0.8f, 0.7f);
-		pPopup.PopupTexture.Coordinate = TelverioTools.IhmButtonLocal.SystemCoords.RELATIVE;
-		pdBMeter.dBCamera = pdBCamera;
 	}
 
 	private static void BuildHome()

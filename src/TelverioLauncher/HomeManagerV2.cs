@@ -63,6 +63,7 @@ public class HomeManagerV2 : MonoBehaviour
         mCanDisplayCatalog = false;
 
         TelverioLauncher.Instance.CurrentCamera = HomeCamera;
+        TelverioLauncher.Instance.MenuBar.Mode = iPadMenuBarGUI.DisplayMode.HOME;
 
         HomeCamera.OpenManager(CameraManager.Transition.Open);
 	}

@@ -235,7 +235,7 @@ public class StackGUI : LanguageHandler
 		this.currentSelection = -1;
 		for(int i = 0; i < Scenes.Length; ++i)
 		{
-			if(Scenes[i].Scene == pSceneName)
+			if(Scenes[i].Scene == pSceneName || Scenes[i].Scene + TelverioLauncher.Instance.CurrentLanguage == pSceneName)
 			{
 				this.currentSelection = i;
 				break;
@@ -283,7 +283,7 @@ public class StackGUI : LanguageHandler
 			{
 			    if(DirectLink)
 			    {
-					TelverioLauncher.Instance.DisplayScene(Scenes[0].Scene + TelverioLauncher.Instance.CurrentLanguage);
+					TelverioLauncher.Instance.DisplayScene(Scenes[0].Scene + (Name == "Catalog" ? TelverioLauncher.Instance.CurrentLanguage : string.Empty));
 			    }
 			    else
 			    {
@@ -301,7 +301,7 @@ public class StackGUI : LanguageHandler
 			{
                 if(DirectLink)
                 {
-					TelverioLauncher.Instance.DisplayScene(Scenes[0].Scene + TelverioLauncher.Instance.CurrentLanguage);
+					TelverioLauncher.Instance.DisplayScene(Scenes[0].Scene + (Name == "Catalog" ? TelverioLauncher.Instance.CurrentLanguage : string.Empty));
                 }
                 else
 				{

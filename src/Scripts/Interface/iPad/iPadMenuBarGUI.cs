@@ -25,9 +25,9 @@ public class iPadMenuBarGUI : MonoBehaviour
 	public StackGUI MaisonStack;
     public StackGUI PhotoStack;
 
-	private LinkGUI mLinks;
-	private PopupGUI mPopup;
-	private dBMeterGUI mdBMeter;
+	protected LinkGUI mLinks;
+	protected PopupGUI mPopup;
+	protected dBMeterGUI mdBMeter;
 	private CompassGUI mCompass;
 
 	private void Awake()
@@ -134,6 +134,7 @@ public class iPadMenuBarGUI : MonoBehaviour
 	
 	public void SetCurrentCatalog(string pManager)
 	{
+		this.Mode = DisplayMode.CATALOG;
 		this.MaisonStack.SetCurrentSelection(pManager);
         this.PhotoStack.SetCurrentSelection(pManager);
 	}

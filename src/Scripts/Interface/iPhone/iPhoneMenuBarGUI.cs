@@ -1,37 +1,11 @@
 using UnityEngine;
 
-public class iPhoneMenuBarGUI : MonoBehaviour
+public class iPhoneMenuBarGUI : iPadMenuBarGUI
 {
-	public enum DisplayMode
-	{
-		HOME,
-		CATALOG,
-		SCENARIO,
-		NONE
-	};
-	
-	public DisplayMode Mode;
-	
 	public Rect menuRect = new Rect(0.0f, 0.897f, 1.0f, 0.103f);
 	public Texture backgroundTex;
 	public TelverioTools.IhmButtonLocal PopupFiletTex;
 	public TelverioTools.IhmButtonLocal SeperationTex;
-	
-	public LinkGUI.LinkParameters LinkMenu;
-	public PopupGUI.PopupParameters PopupMenu;
-	public dBMeterGUI.dBMeterParameters dBMeterMenu;
-	
-	public StackGUI MaisonStack;
-	public StackGUI PhotoStack;
-	
-	private LinkGUI mLinks;
-	private PopupGUI mPopup;
-	private dBMeterGUI mdBMeter;
-	
-	private void Awake()
-	{
-		DontDestroyOnLoad(gameObject);
-	}
 	
 	private void Start()
 	{
@@ -42,6 +16,13 @@ public class iPhoneMenuBarGUI : MonoBehaviour
 		this.menuRect.height = this.menuRect.height * tRef.height;
 		this.PopupFiletTex.updateSize(tRef);
 		this.SeperationTex.updateSize(tRef);
+		
+		this.LinkMenu.Reference = this.menuRect;
+		this.PopupMenu.Reference = this.menuRect;
+		this.MaisonStack.Reference = this.menuRect;
+		Rect tMenuRect = this.menuRect;
+		tMenuRect.x = this.SeperationTex.Position.xMax;
+		this.PhotoStack.Reference = tMenuRect;
 		
 		this.mLinks = gameObject.AddComponent<LinkGUI>();
 		this.mLinks.Parameters = this.LinkMenu;
@@ -101,29 +82,5 @@ public class iPhoneMenuBarGUI : MonoBehaviour
 		GUI.Label(this.PopupFiletTex.Position, this.PopupFiletTex.Icon, new GUIStyle());
 		this.mLinks.Display();
 		this.mPopup.Display();
-	}
-	
-	public void SetCurrentCatalog(string pManager)
-	{
-		this.MaisonStack.SetCurrentSelection(pManager);
-        this.PhotoStack.SetCurrentSelection(pManager);
-	}
-	
-	public void SetCurrentScenario(string pScenario)
-	{
-		this.MaisonStack.SetCurrentSelection(pScenario);
-        this.PhotoStack.SetCurrentSelection(pScenario);
-	}
-	
-	public void OpenStack()
-	{
-		this.MaisonStack.OpenStack();
-        this.PhotoStack.OpenStack();
-	}
-	
-	public void CloseStack()
-	{
-		this.MaisonStack.CloseStack();
-        this.PhotoStack.CloseStack();
 	}
 }
