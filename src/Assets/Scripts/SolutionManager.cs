@@ -20,7 +20,10 @@ public class SolutionManager
 	protected string mCatalogName;
 	protected string mResquestClip;
 		
-	protected IDictionary<string, AudioClip> mAudioClips;
+	/// <summary>
+	/// The loaded sounds, by file name
+	/// </summary>
+	public IDictionary<string, AudioClip> mAudioClips;
 	protected IDictionary<string, Texture2D> mSolutionDescs;
 	protected IDictionary<string, Texture2D> mSolutionCurves;
 	protected IDictionary<string, Texture2D> mSolutionIcons;
@@ -32,7 +35,10 @@ public class SolutionManager
 
     }
 
-	private void LoadCatalog(string lCatalogName, IList<string> lSoundNames)
+	/// <summary>
+	/// Lists the type's solutions available in the language and loads their icons; the returned coroutine loads the sounds
+	/// </summary>
+	public IEnumerator LoadCatalog(string lCatalogName, IList<string> lSoundNames)
 	{
 	    mSolutionsList = new List<string>();
 		
@@ -42,7 +48,7 @@ public class SolutionManager
 		mSolutionIcons = new Dictionary<string, Texture2D>();
 		mSolutionProducts = new Dictionary<string, Texture2D>();
 
-		string lCatalogPath = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name;
+		string lCatalogPath = mCatalogName = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name;
 	    ConfigurationManager.CatalogType lType = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName];
 		
 		foreach (ConfigurationManager.CatalogSolution lSolution in lType.Solutions)
@@ -90,10 +96,7 @@ public class SolutionManager
 			}
 		}
 		
-		foreach (KeyValuePair<string, string> lSound in lSoundFilesURL)
-		{
-            LoadSound(lSound);
-		}
+		return LoadSound(lSoundFilesURL);
 	}
 	
 	
@@ -103,7 +106,7 @@ public class SolutionManager
 	
 	protected string CreateSoundURL(string pSoundPath, string pSoundName)
 	{
-		return "file://" + Application.dataPath + pSoundPath + pSoundName + ".mp3";
+		return "file://" + Application.dataPath + "/StreamingAssets" + pSoundPath + pSoundName + ".mp3";
 	}
 
 	private IEnumerator LoadSound(IDictionary<string, string> pSoundURLs)
@@ -157,7 +160,7 @@ public class SolutionManager
 		{
 			lDesc = new Texture2D(16, 16, TextureFormat.RGB24, false);
 			ConfigurationManager.CatalogSolution lSolution = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName].Solutions[lSolutionName];
-		    string prefix = "/Telverio/Catalogue//"+lCatalogName+"/Textures/Description/";
+		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Description/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.DescriptionPath, lDesc);
 			
 			(mSolutionDescs) [lSolutionName] = lDesc;
@@ -173,7 +176,7 @@ public class SolutionManager
 		{
 			lCurve = new Texture2D(64, 64, TextureFormat.RGB24, false);
 			ConfigurationManager.CatalogSolution lSolution = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName].Solutions[lSolutionName];
-		    string prefix = "/Telverio/Catalogue//"+lCatalogName+"/Textures/Curve/";
+		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Curve/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.CurvePath, lCurve);
 			
 			(mSolutionCurves) [lSolutionName] = lCurve;
@@ -188,7 +191,7 @@ public class SolutionManager
 		
 	    Texture2D lProduct = new Texture2D(64, 64, TextureFormat.RGB24, false);
 		ConfigurationManager.CatalogSolution lSolution = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName].Solutions[lSolutionName];
-	    string prefix = "/Telverio/Catalogue//"+lCatalogName+"/Textures/PlusProduct/";
+	    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/PlusProduct/";
 		TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.ProductPath, lProduct);
 		(mSolutionProducts) [lSolutionName] = lProduct;
 			
@@ -203,7 +206,7 @@ public class SolutionManager
 		{
 			lIcon = new Texture2D(256, 256, TextureFormat.RGB24, false);
 			ConfigurationManager.CatalogSolution lSolution = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName].Solutions[lSolutionName];
-		    string prefix = "/Telverio/Catalogue//"+lCatalogName+"/Textures/Thumbnail/";
+		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Thumbnail/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.IconPath, lIcon);
 			
 			(mSolutionIcons) [lSolutionName] = lIcon;

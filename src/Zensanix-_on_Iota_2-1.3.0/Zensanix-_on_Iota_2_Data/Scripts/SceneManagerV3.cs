@@ -632,6 +632,10 @@ public class SceneManagerV3 : MonoBehaviour
     {
         if (mIsActivated)
         {
+            mSolutionDescs.Clear();
+            mSolutionIcons.Clear();
+            mSolutionCurves.Clear();
+            mSolutionProducts.Clear();
             SolutionsDescMat.mainTexture = GetSolutionDesc(mCurrentSolution);
             // Icones
             ArrayList lImgs = new ArrayList();
@@ -832,6 +836,7 @@ public class SceneManagerV3 : MonoBehaviour
         }
 
         Manager.OpenManager(CameraManager.Transition.Open);
+        EnableManager();
         mBabeBool2 = true;
     }
 

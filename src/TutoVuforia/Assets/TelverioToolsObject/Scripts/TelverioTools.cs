@@ -658,8 +658,8 @@ public class TelverioTools
 					break;
 			}
 			
-			Vector3 vMax = Origin.InverseTransformPoint(vOrientation);
-			Vector3 vMin = Origin.InverseTransformPoint(-vOrientation);
+			Vector3 vMax = Origin.position + vOrientation;
+			Vector3 vMin = Origin.position - vOrientation;
 			
 			mPlane = new Plane(vOrientation, Origin.position);
 			
@@ -822,7 +822,7 @@ public class TelverioTools
 		/// <param name="pObject">P object.</param>
 		public float GetCameraRelativePosition(Transform pObject)
 		{
-			if (Type == NavigationType.HORIZONTAL)
+			if (Type == NavigationType.HORIZONTAL || Type == NavigationType.HORIZONTAL_TRAVELING)
 				return InitialPosition.transform.InverseTransformPoint(pObject.position).x;
 			else
 				return InitialPosition.transform.InverseTransformPoint(pObject.position).y;
