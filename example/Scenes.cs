@@ -179,6 +179,8 @@ public static partial class Scenes
 		ldBMeter.backgroundMaterial = new Material("dBBackground");
 		ldBMeter.screenSize = new Vector2(202, 67);
 		ldBMeter.position = new Vector2(10, 5);
+		ldBMeter.width = 6;
+		ldBMeter.height = 55;
 		ldBMeter.deltaBackground = new Vector2(-5, -2);
 		ldBMeter.backgroundWidth = 190;
 		ldBMeter.backgroundHeight = 62;

@@ -62,7 +62,7 @@ public class QuitManager : MonoBehaviour
 			}
 		}
 
-		if(mDisplayButton && Input.GetMouseButtonDown(0))
+		if(mDisplayButton && Input.GetMouseButtonDown(0) && !ButtonRect.Contains( lMousePosition ))
 		{
 			mDisplayButton = false;
 		}

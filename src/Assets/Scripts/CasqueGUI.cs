@@ -75,6 +75,11 @@ using UnityEngine;
                                              this.arrowRightRect.y + this.arrowRightRect.height * percent) ;
         }
 
+        void OnGUI()
+        {
+            Display();
+        }
+
         /// <summary>
         /// Display the GUI
         /// </summary>

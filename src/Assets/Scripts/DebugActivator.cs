@@ -82,9 +82,14 @@ public class DebugActivator : MonoBehaviour {
 		}
 		
 		if(mDisplayButton){
-			if(Input.GetMouseButtonDown(0))
+			if(Input.GetMouseButtonDown(0) && !DebugRect.Contains(vec))
 				mDisplayButton = false;
 		}
 		
+	}
+
+	void OnGUI () {
+		if(mDisplayButton && GUI.Button(DebugRect, "Debug"))
+			TelverioLauncher.Instance.debugTelverio = !TelverioLauncher.Instance.debugTelverio;
 	}
 }

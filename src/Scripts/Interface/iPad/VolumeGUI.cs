@@ -95,6 +95,11 @@ public class VolumeGUI : MonoBehaviour
 		}
 	}
 	
+	private void OnGUI()
+	{
+		Display();
+	}
+	
 	public void Display()
 	{
 		if(this.isShowingSlider)
