@@ -19,16 +19,6 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// A visible object that rays go through: a renderer, its collider off
-	/// </summary>
-	private static GameObject Shown(string pName, GameObject pParent, Vector3 pPosition, Vector3 pScale)
-	{
-		GameObject lObject = Solid(pName, pParent, pPosition, pScale);
-		lObject.GetComponent<Collider>().enabled = false;
-		return lObject;
-	}
-
-	/// <summary>
 	/// A catalog scene: the type's solutions available in the language in a cover flow, their models, the audio
 	/// buttons, description, curve and product, a filter zone, and the camera traveling in front of the models;
 	/// the interface is held by the camera
@@ -44,7 +34,7 @@ public static partial class Scenes
 
 		lManager.SolutionsRoot = Make("Solutions", null, Vector3.zero);
 		foreach (ConfigurationManager.CatalogSolution lSolution in pType.Solutions)
-			Shown(lSolution.ModelName, lManager.SolutionsRoot, Vector3.zero, new Vector3(3, 2, 0.2f));
+			Picture(lSolution.ModelName, lManager.SolutionsRoot, Vector3.zero, new Vector3(3, 2, 0.2f));
 
 		GameObject lCamera = Make("CatalogCamera", null, new Vector3(0, 0, -10));
 		lCamera.tag = "MainCamera";
@@ -84,22 +74,14 @@ public static partial class Scenes
 		}
 		lManager.TextureSolutions = lSolutions.Select(s => new SceneManagerV3.TextureManager { Name = s.Name, Icon = Blank(256, 256), Desc = Blank(512, 256), Curve = Blank(480, 320) }).ToArray();
 
-		lManager.SolutionsDescMat = Shown("Description", lCamera, new Vector3(2.5f, -0.3f, 5), new Vector3(4, 2, 1)).renderer.sharedMaterial;
+		lManager.SolutionsDescMat = Picture("Description", lCamera, new Vector3(2.5f, -0.3f, 5), new Vector3(4, 2, 1)).sharedMaterial;
 		lManager.SolutionCurve = Solid("Curve", lCamera, new Vector3(-4.5f, 0.5f, 5), Vector3.one).transform;
 		lManager.SolutionProduct = Solid("Product", lCamera, new Vector3(-4.5f, -1, 5), Vector3.one).transform;
 		lManager.DescriptionSize = new TelverioTools.TextureSize { Width = 512, Height = 256 };
 		lManager.CurveSize = new TelverioTools.TextureSize { Width = 480, Height = 320 };
 		lManager.ProductSize = lManager.CurveSize;
 
-		GameObject lCovers = Make("CoverFlow", lCamera, new Vector3(0, 2.6f, 5));
-		CoverFlow lCoverFlow = lCovers.AddComponent<CoverFlow>();
-		lCoverFlow.anim = Animated(lCovers, "CoverFlow", 1);
-		lCoverFlow.plans = new Transform[7];
-		for (int i = 0; i < lCoverFlow.plans.Length; i++)
-			lCoverFlow.plans[i] = Shown("Cover" + i, lCovers, new Vector3(1.5f * i - 4.5f, 0, 0), new Vector3(1.3f, 1.3f, 1)).transform;
-		lCoverFlow.planPick = Solid("CoverPick", lCovers, new Vector3(0, 0, -1), new Vector3(10, 1.4f, 1)).transform;
-		lCoverFlow.TextVide = Blank(8, 8);
-		lCoverFlow.curCam = lCameraManager.camera;
+		CoverFlow lCoverFlow = Covers(lCamera, new Vector3(0, 2.6f, 5), new Vector3(1.3f, 1.3f, 1), lCameraManager.camera);
 		lManager.SolutionsIcons = lCoverFlow;
 
 		// the baked lightmap's slot, which the cover's lightmap from Resources fills
@@ -108,7 +90,7 @@ public static partial class Scenes
 		lLightmap.Catalog = pType.Name;
 		lCoverFlow.Handlers = new CoverFlowHandler[] { lHandler, lLightmap.gameObject.AddComponent<CoverFlowHandler>() };
 
-		LocalizedTexManager lSign = Shown("Sign", null, new Vector3(0, 2, 0), new Vector3(4, 1, 0.2f)).AddComponent<LocalizedTexManager>();
+		LocalizedTexManager lSign = Picture("Sign", null, new Vector3(0, 2, 0), new Vector3(4, 1, 0.2f)).gameObject.AddComponent<LocalizedTexManager>();
 		lSign.Image.Button.Lang = Blank(pLanguage == "En" ? 256 : 300, 64);
 		lSign.Image.Button.En = Blank(256, 64);
 	}

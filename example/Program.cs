@@ -72,8 +72,7 @@ public static class Program
 			Input.Drag(Number(pWords[1]), Number(pWords[2]), Number(pWords[3]), Number(pWords[4]));
 			break;
 		case "key":
-			Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), pWords[1], true));
-			Host.Frames(2);
+			Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), pWords[1], true));
 			break;
 		case "screen":
 			Console.Write(Scenes.Describe());
@@ -101,6 +100,15 @@ public static class Program
 		{
 			Host.MousePosition = new Vector3(pX, pY, 0);
 			Host.Frame();
+		}
+
+		/// <summary>
+		/// A key pressed for one frame, released the next
+		/// </summary>
+		public static void Key(KeyCode pKey)
+		{
+			Host.PressKey(pKey);
+			Host.Frames(2);
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ public static partial class Scenes
 		GameObject lCameraObject = ScenarioCamera("GlassCamera", Vector3.zero, true);
 		AudioSource lAudio = new GameObject("Audio").AddComponent<AudioSource>();
 		Material lFusion = new Material("Fusion");
-		ScenarioPicture("Photo", null, new Vector3(0, 0, 1), new Vector3(13, 10, 1)).sharedMaterial = lFusion;
+		Picture("Photo", null, new Vector3(0, 0, 1), new Vector3(13, 10, 1)).sharedMaterial = lFusion;
 		GameObject lButton = Solid("ActionButton", null, new Vector3(3, 1, 0), new Vector3(2, 1, 1));
 		CameraScenarioGlass lGlass = lCameraObject.AddComponent<CameraScenarioGlass>();
 		lGlass.Environnement = lFusion;
@@ -30,7 +30,7 @@ public static partial class Scenes
 		lGlass.ActionButton = lButton.renderer;
 
 		// The halo before the scenario, the cover flow after it: their Starts set the handlers the scenario's Start calls
-		Renderer lHaloRenderer = ScenarioPicture("Halo", null, new Vector3(-2, 0, 0.5f), Vector3.one);
+		Renderer lHaloRenderer = Picture("Halo", null, new Vector3(-2, 0, 0.5f), Vector3.one);
 		CoverFlowHandler lHaloCovers = lHaloRenderer.gameObject.AddComponent<CoverFlowHandler>();
 		WindowAnimationHandler lWindow = lHaloRenderer.gameObject.AddComponent<WindowAnimationHandler>();
 		HaloManager lHalo = lHaloRenderer.gameObject.AddComponent<HaloManager>();
@@ -74,7 +74,7 @@ public static partial class Scenes
 		lTransition.ListenerCameraScenario = lListener;
 		lTransition.TransitionCameraScenario = lCloison;
 
-		Renderer lMessage = ScenarioPicture("Message", null, new Vector3(4, 1, 0), new Vector3(2, 1, 1));
+		Renderer lMessage = Picture("Message", null, new Vector3(4, 1, 0), new Vector3(2, 1, 1));
 		ScenarioManager lManager = ScenarioRoot("Cloison", lAudio, "Train", lMessage, null);
 		lManager.isSGGlassScenario = false;
 		lManager.ListenerManager = lListener;
@@ -120,18 +120,6 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// A visible object that takes no click
-	/// </summary>
-	private static Renderer ScenarioPicture(string pName, GameObject pParent, Vector3 pPosition, Vector3 pScale)
-	{
-		GameObject lObject = Make(pName, pParent, pPosition);
-		lObject.transform.localScale = pScale;
-		MeshRenderer lRenderer = lObject.AddComponent<MeshRenderer>();
-		lRenderer.sharedMaterial = new Material(pName);
-		return lRenderer;
-	}
-
-	/// <summary>
 	/// The scenario's manager (its GameObject named after the scenario) with its description, bubble, and
 	/// cover flow of the solutions seen through its own camera
 	/// </summary>
@@ -145,21 +133,13 @@ public static partial class Scenes
 		lManager.MessageSize.Width = 512;
 		lManager.MessageSize.Height = 128;
 		lManager.Message = pMessage;
-		lManager.Bulle = ScenarioPicture("Bulle", pMessage.gameObject, new Vector3(0, 0, 0.1f), new Vector3(1.2f, 1.5f, 1));
-		lManager.descriptionScenarioObj = ScenarioPicture("Description", null, new Vector3(-3, 3, 0), new Vector3(6, 1.5f, 1)).gameObject;
+		lManager.Bulle = Picture("Bulle", pMessage.gameObject, new Vector3(0, 0, 0.1f), new Vector3(1.2f, 1.5f, 1));
+		lManager.descriptionScenarioObj = Picture("Description", null, new Vector3(-3, 3, 0), new Vector3(6, 1.5f, 1)).gameObject;
 
 		GameObject lCameraObject = Make("CoverFlowCamera", null, new Vector3(0, 0, -10));
 		lManager.CameraCoverflow = lCameraObject.AddComponent<Camera>();
-		GameObject lCovers = Make("CoverFlow", null, new Vector3(0, -2.5f, 0));
-		lManager.CoverFlowPicto = lCovers;
-		CoverFlow lCoverFlow = lManager.SolutionsIcons = lCovers.AddComponent<CoverFlow>();
-		lCoverFlow.anim = Animated(lCovers, "CoverFlow", 1);
-		lCoverFlow.plans = new Transform[7];
-		for (int i = 0; i < lCoverFlow.plans.Length; i++)
-			lCoverFlow.plans[i] = ScenarioPicture("Cover" + i, lCovers, new Vector3(1.5f * (i - 3), 0, 0), Vector3.one).transform;
-		lCoverFlow.TextVide = Blank(64, 62);
-		lCoverFlow.planPick = Solid("CoverFlowPick", lCovers, new Vector3(0, 0, -1), new Vector3(10, 1.5f, 1)).transform;
-		lCoverFlow.curCam = lManager.CameraCoverflow;
+		CoverFlow lCoverFlow = lManager.SolutionsIcons = Covers(null, new Vector3(0, -2.5f, 0), Vector3.one, lManager.CameraCoverflow);
+		lManager.CoverFlowPicto = lCoverFlow.gameObject;
 		lCoverFlow.Handlers = pOther ? new CoverFlowHandler[] { lHandler, pOther } : new CoverFlowHandler[] { lHandler };
 		return lManager;
 	}

@@ -128,15 +128,42 @@ public static partial class Scenes
 	}
 
 	/// <summary>
+	/// A visible object that takes no click: a renderer of that scale
+	/// </summary>
+	public static Renderer Picture(string pName, GameObject pParent, Vector3 pPosition, Vector3 pScale)
+	{
+		GameObject lObject = Make(pName, pParent, pPosition);
+		lObject.transform.localScale = pScale;
+		MeshRenderer lRenderer = lObject.AddComponent<MeshRenderer>();
+		lRenderer.sharedMaterial = new Material(pName);
+		return lRenderer;
+	}
+
+	/// <summary>
 	/// A visible, clickable object: a renderer and a box collider of that scale
 	/// </summary>
 	public static GameObject Solid(string pName, GameObject pParent, Vector3 pPosition, Vector3 pScale)
 	{
-		GameObject lObject = Make(pName, pParent, pPosition);
-		lObject.transform.localScale = pScale;
-		lObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(pName);
+		GameObject lObject = Picture(pName, pParent, pPosition, pScale).gameObject;
 		lObject.AddComponent<BoxCollider>();
 		return lObject;
+	}
+
+	/// <summary>
+	/// A cover flow of seven covers of that scale, its "CoverFlow" clip and its pick plane, seen through the camera
+	/// </summary>
+	public static CoverFlow Covers(GameObject pParent, Vector3 pPosition, Vector3 pCoverScale, Camera pCamera)
+	{
+		GameObject lCovers = Make("CoverFlow", pParent, pPosition);
+		CoverFlow lCoverFlow = lCovers.AddComponent<CoverFlow>();
+		lCoverFlow.anim = Animated(lCovers, "CoverFlow", 1);
+		lCoverFlow.plans = new Transform[7];
+		for (int i = 0; i < lCoverFlow.plans.Length; i++)
+			lCoverFlow.plans[i] = Picture("Cover" + i, lCovers, new Vector3(1.5f * (i - 3), 0, 0), pCoverScale).transform;
+		lCoverFlow.TextVide = Blank(64, 62);
+		lCoverFlow.planPick = Solid("CoverPick", lCovers, new Vector3(0, 0, -1), new Vector3(10, 1.5f, 1)).transform;
+		lCoverFlow.curCam = pCamera;
+		return lCoverFlow;
 	}
 
 	/// <summary>
@@ -291,8 +318,7 @@ public static partial class Scenes
 		lStackPhotos.animPhoto = lPhotosAnim;
 		lStackPhotos.bottom = new Material("PhotoBottom");
 		lStackPhotos.top = new Material("PhotoTop");
-		lStackPhotos.TopImage = Solid("TopImage", lPhotos, new Vector3(0, 0, -0.1f), new Vector3(0.9f, 0.9f, 1));
-		lStackPhotos.TopImage.GetComponent<Collider>().enabled = false;
+		lStackPhotos.TopImage = Picture("TopImage", lPhotos, new Vector3(0, 0, -0.1f), new Vector3(0.9f, 0.9f, 1)).gameObject;
 		lStackPhotos.BottomImage = lPhotos.GetComponent<Renderer>();
 
 		GameObject lManagerObject = new GameObject("HomeManager");

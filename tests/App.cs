@@ -10,11 +10,13 @@ using Xunit;
 public static class App
 {
 	/// <summary>
-	/// A fresh engine, the scenes registered, the launcher started and run for that long
+	/// A fresh engine, the device set up, the scenes registered, the launcher started and run for that long
 	/// </summary>
-	public static void Start(string pLanguage = null, string pPlatform = null, float pWait = 1f)
+	public static void Start(string pLanguage = null, string pPlatform = null, float pWait = 1f, System.Action pDevice = null)
 	{
 		Host.Reset();
+		if (pDevice != null)
+			pDevice();
 		Scenes.Setup(pLanguage, pPlatform);
 		Host.Start(Scenes.Launcher);
 		Host.Wait(pWait);

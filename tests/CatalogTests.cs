@@ -110,32 +110,26 @@ public class CatalogTests
 		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Texture.width == 445);
 	}
 
-	private static void Key(KeyCode pKey)
-	{
-		Host.PressKey(pKey);
-		Host.Frames(2);
-	}
-
 	[Fact]
 	public void KeysCycleSolutionsPauseUnloadAndDisable()
 	{
 		SceneManagerV3 lScene = Open();
-		Key(KeyCode.S);
+		Program.Input.Key(KeyCode.S);
 		Assert.Equal("D_Train", lScene.Audio1.clip.name);
 		Assert.True(Shown("Double") && !Shown("Simple"));
-		Key(KeyCode.S);
-		Key(KeyCode.S);
+		Program.Input.Key(KeyCode.S);
+		Program.Input.Key(KeyCode.S);
 		Assert.Equal("S_Train", lScene.Audio1.clip.name);
-		Key(KeyCode.P);
+		Program.Input.Key(KeyCode.P);
 		Assert.False(lScene.Audio1.isPlaying);
-		Key(KeyCode.P);
+		Program.Input.Key(KeyCode.P);
 		Assert.True(lScene.Audio1.isPlaying);
-		Key(KeyCode.C);
+		Program.Input.Key(KeyCode.C);
 		Assert.True(lScene.SolutionsDescMat.mainTexture);
-		Key(KeyCode.D);
-		Key(KeyCode.C);
+		Program.Input.Key(KeyCode.D);
+		Program.Input.Key(KeyCode.C);
 		Assert.False(lScene.SolutionsDescMat.mainTexture);
-		Key(KeyCode.Space);
+		Program.Input.Key(KeyCode.Space);
 		Assert.False(lScene.Audio1.isPlaying || lScene.Listener.enabled || lScene.SolutionsIcons.enabled);
 	}
 

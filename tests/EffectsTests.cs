@@ -95,7 +95,7 @@ public class EffectsTests
 	[InlineData(1136, 640, false)]
 	public void IPhoneScalingAppliesOnThreeByTwoScreensOnly(int pWidth, int pHeight, bool pScaled)
 	{
-		ManagerTests.StartOn(() => { Host.ScreenWidth = pWidth; Host.ScreenHeight = pHeight; });
+		App.Start(pDevice: () => { Host.ScreenWidth = pWidth; Host.ScreenHeight = pHeight; });
 		Assert.Equal(pScaled ? new Rect(0, 0.05f, 1, 0.9f) : new Rect(0, 0, 1, 1), Camera.main.rect);
 		Assert.Equal(pScaled ? 2.6f : 3f, GameObject.Find("HouseButton").transform.localScale.x);
 	}
@@ -105,8 +105,7 @@ public class EffectsTests
 	{
 		App.Start();
 		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "LayoutLabel");
-		Host.PressKey(KeyCode.D);
-		Host.Frames(2);
+		Program.Input.Key(KeyCode.D);
 		Assert.Contains(Host.Drawn, d => d.Kind == "LayoutLabel" && d.Text.EndsWith(" fps"));
 	}
 
@@ -116,7 +115,7 @@ public class EffectsTests
 	[InlineData("", " => english version")]
 	public void ChooseLanguageLogsTheVersionForTheSavedLanguage(string pSaved, string pVersion)
 	{
-		ManagerTests.StartOn(() => PlayerPrefs.SetString("unity_lang", pSaved));
+		App.Start(pDevice: () => PlayerPrefs.SetString("unity_lang", pSaved));
 		Assert.True(App.Logged(pVersion));
 	}
 

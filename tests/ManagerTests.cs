@@ -6,23 +6,11 @@ using Xunit;
 public class ManagerTests
 {
 	/// <summary>
-	/// A fresh start on a device the action sets up (after the reset, before the scenes)
-	/// </summary>
-	public static void StartOn(Action pDevice)
-	{
-		Host.Reset();
-		pDevice();
-		Scenes.Setup(null, null);
-		Host.Start(Scenes.Launcher);
-		Host.Wait(1);
-	}
-
-	/// <summary>
 	/// Starts on a data folder whose Config file is replaced by that text
 	/// </summary>
 	static void StartWith(string pFile, string pXml)
 	{
-		StartOn(() =>
+		App.Start(pDevice: () =>
 		{
 			string lAssets = Host.DataPath, lPath = Path.Combine(Path.GetTempPath(), "telverio-manager-" + Guid.NewGuid());
 			Directory.CreateDirectory(Path.Combine(lPath, "Config"));
