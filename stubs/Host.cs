@@ -79,7 +79,6 @@ namespace UnityEngine
         {
             sDrawn = GUI.sDrawn;
             sQuads = GL.sQuads;
-            GUI.sDrawn = new List<Drawing>();
             GL.sQuads = new List<Vector3>();
         }
 
