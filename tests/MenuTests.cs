@@ -110,10 +110,18 @@ public class MenuTests
 	public void J8_LanguageMenuReloadsEveryHandler()
 	{
 		App.Start();
+		Program.Input.Click(282, 346); // house, then its label: the catalog scene
+		Host.Wait(1.5f);
+		Program.Input.Click(397, 615);
+		Host.Wait(3);
+		Assert.Equal("VitrageEn", Application.loadedLevelName);
+		Click(990, 720); // home link
+		Host.Wait(2);
+		Assert.Equal("Home", Application.loadedLevelName);
 		Click(37, 720);
-		Assert.Equal("0 558 69 65", At(69, 65)); // En, current: selected image
-		Assert.Equal("0 626 115 62", At(112, 63)); // Fr: unselected image
-		Click(30, 650);
+		Assert.Equal("0 363 69 65", At(69, 65)); // En, current: selected image
+		Assert.Equal("0 440 115 62", At(112, 63)); // Fr: unselected image
+		Click(30, 460);
 		Assert.Equal("Fr", TelverioLauncher.Instance.CurrentLanguage);
 		Assert.Single(Drawn(120, 71)); // Fr current on the menu button
 		Assert.Empty(Drawn(112, 63));
@@ -128,6 +136,7 @@ public class MenuTests
 		Program.Input.Click(282, 346); // house
 		Host.Wait(3);
 		Assert.Single(Drawn(218, 42)); // Billboard2D label
+		Assert.Empty(App.Errors());
 	}
 
 	[Fact]
@@ -154,7 +163,7 @@ public class MenuTests
 
 	[Theory]
 	[InlineData(iPadMenuBarGUI.DisplayMode.SCENARIO, 130, 137, 53, "87 532 136 52", 139, 55, "87 578 139 55")] // scenario stack: Fenetre off, Cloison on (selected)
-	[InlineData(iPadMenuBarGUI.DisplayMode.HOME, 37, 69, 65, "0 558 69 65", 112, 63, "0 626 115 62")] // language menu: En selected, Fr unselected
+	[InlineData(iPadMenuBarGUI.DisplayMode.HOME, 37, 69, 65, "0 363 69 65", 112, 63, "0 440 115 62")] // language menu: En selected, Fr unselected
 	public void StackAndLanguageAnimationsReachTheirEndsBothWays(iPadMenuBarGUI.DisplayMode pMode, float pX, int pW1, int pH1, string pRect1, int pW2, int pH2, string pRect2)
 	{
 		App.Start();

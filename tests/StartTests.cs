@@ -8,12 +8,13 @@ public class StartTests
 	[Fact]
 	public void LauncherReadsConfigurationAndLoadsHome()
 	{
-		App.Start("Fr");
-		Assert.Equal("Fr", TelverioLauncher.Instance.CurrentLanguage);
+		App.Start("It");
+		Assert.Equal("It", TelverioLauncher.Instance.CurrentLanguage);
 		Assert.True(App.Logged("Catalog : Telverio"));
 		Assert.True(App.Logged("Scenario : Cloison"));
 		Assert.Equal("Home", Application.loadedLevelName);
 		Assert.Equal(768, TelverioLauncher.Instance.MainCamera.ScreenSize.height);
+		Assert.Contains(Host.Drawn, d => d.Texture != null && d.Texture.width == 492 && d.Texture.height == 62); // Italian title
 		Assert.Empty(App.Errors());
 	}
 

@@ -421,7 +421,6 @@ public class TelverioLauncher : MonoBehaviour
 	
 	public void DisplayHome()
 	{
-		MenuBar.RegisterHandler();
 		DisplayScene(HomeScene);
 	}
 	
@@ -440,6 +439,8 @@ public class TelverioLauncher : MonoBehaviour
 			
 			yield return StartCoroutine(mCurrentCamera.CloseTransition());
 			
+			ClearHandlers();
+			MenuBar.RegisterHandler();
 			Application.LoadLevel("LoadScene");
 		}
 	}

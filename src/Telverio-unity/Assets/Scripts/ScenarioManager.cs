@@ -114,7 +114,6 @@ public class ScenarioManager : MonoBehaviour
         lHandler.HandleStartCover = DisableNavigation;
         lHandler.HandleStopCover = EnableNavigation;
 
-        TelverioLauncher.Instance.ClearHandlers();
 
         foreach (var lCurrentHandler in Handlers)
         {

@@ -212,7 +212,6 @@ public class SceneManagerV3 : MonoBehaviour
 
 
         // Initialisation des fonctions de callback grace aux evenements du cycle de vie d'un objet.
-        TelverioLauncher.Instance.ClearHandlers();
         mCatalogName = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name;
 
         PopupHandler lPopupHanlder = GetComponent<PopupHandler>();
