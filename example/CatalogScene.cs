@@ -79,7 +79,7 @@ public static partial class Scenes
 		lManager.SolutionProduct = Solid("Product", lCamera, new Vector3(-4.5f, -1, 5), Vector3.one).transform;
 		lManager.DescriptionSize = new TelverioTools.TextureSize { Width = 512, Height = 256 };
 		lManager.CurveSize = new TelverioTools.TextureSize { Width = 480, Height = 320 };
-		lManager.ProductSize = lManager.CurveSize;
+		lManager.ProductSize = new TelverioTools.TextureSize { Width = 500, Height = 340 };
 
 		CoverFlow lCoverFlow = Covers(lCamera, new Vector3(0, 2.6f, 5), new Vector3(1.3f, 1.3f, 1), lCameraManager.camera);
 		lManager.SolutionsIcons = lCoverFlow;

@@ -101,13 +101,13 @@ public class CatalogTests
 	{
 		SceneManagerV3 lScene = Open();
 		Program.Input.Click(166, 422);
-		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Texture.width == 424);
+		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Texture.width == 424 && d.Rect.width == 480); // CurveSize
 		Assert.True(TelverioLauncher.Instance.LockNavigation);
 		Program.Input.Click(721, 518);
 		Host.Frame();
 		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "Window");
 		Program.Input.Click(166, 307);
-		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Texture.width == 445);
+		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Texture.width == 445 && d.Rect.width == 500 && d.Rect.height == 340); // ProductSize
 	}
 
 	[Fact]

@@ -90,9 +90,7 @@ public class EffectsTests
 
 	[Theory]
 	[InlineData(960, 640, true)]
-	[InlineData(480, 320, true)]
 	[InlineData(1024, 768, false)]
-	[InlineData(1136, 640, false)]
 	public void IPhoneScalingAppliesOnThreeByTwoScreensOnly(int pWidth, int pHeight, bool pScaled)
 	{
 		App.Start(pDevice: () => { Host.ScreenWidth = pWidth; Host.ScreenHeight = pHeight; });

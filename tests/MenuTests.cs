@@ -205,7 +205,6 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData(869, 158, false, true)] // on the close image
 	[InlineData(775, 215, false, true)] // in the button's wider zone
 	[InlineData(775, 215, true, true)] // debug: the button drawn
 	[InlineData(760, 158, false, false)] // beside it

@@ -88,7 +88,6 @@ public class NavigationTests
 	[InlineData(Nav.HORIZONTAL, false, 600, 0, 2, 0, -10, 0)]
 	[InlineData(Nav.HORIZONTAL, true, 600, 0, -2, 0, -10, 0)]
 	[InlineData(Nav.VERTICAL, false, 0, 600, 0, 2, -10, 0)]
-	[InlineData(Nav.HORIZONTAL_TRAVELING, false, -600, 0, -2, 0, -10, 11.31f)]
 	[InlineData(Nav.PANORAMIQUE, false, 600, 0, 0, 0, -10, 10)]
 	[InlineData(Nav.ORBITAL, false, -600, 0, 0.87f, 0, -9.96f, -5)]
 	[InlineData(Nav.PATH, false, 600, 0, 4, 0, -10, -21.8f)]

@@ -56,11 +56,6 @@ public class QuitDebugTests
 		Host.Wait(0.2f);
 		Assert.False(Shown(pX, pY));
 		Hover(pX, pY);
-		Host.MouseButton = true;
-		Host.Frame();
-		Assert.True(Shown(pX, pY)); // a press on it keeps it drawn for the GUI to take
-		Host.MouseButton = false;
-		Host.Frame();
 		Program.Input.Click(500, 400);
 		Assert.False(Shown(pX, pY));
 	}

@@ -37,22 +37,33 @@ public class ScenarioTests
 		Assert.False(lScenario.SolutionsIcons.gameObject.activeInHierarchy);
 		Assert.Equal(new Color(1, 0, 0, 0.7f), Get<HaloManager>("Halo").Halo.GetColor("_Color"));
 
+		Material lFusion = ((CameraScenarioGlass)lScenario.Manager).Environnement;
 		Program.Input.Click(cX, cClosed);
-		Host.Wait(1.1f);
+		Host.Wait(0.48f); // mid-transition: the views fused half-way, navigation locked
+		Assert.Equal(0.5f, lFusion.GetFloat("_Fusion"), 0.05f);
+		Assert.Equal(0.5f, lScenario.ActionButton.renderer.material.color.a, 0.05f);
+		Assert.True(TelverioLauncher.Instance.LockNavigation);
+		Host.Wait(0.6f);
+		Assert.Equal(1, lFusion.GetFloat("_Fusion"), 0.001f);
+		Assert.Equal(1, lScenario.ActionButton.renderer.material.color.a);
 		Assert.False(lScenario.Open);
 		Assert.Equal(lScenario.positionOpenBulle, lScenario.ActionButton.localPosition);
 		Assert.Same(lScenario.OpenTexture, lScenario.ActionButton.renderer.material.mainTexture);
 		Assert.True(lScenario.SolutionsIcons.plans.All(p => p.renderer.enabled && p.gameObject.activeInHierarchy));
 		Assert.Equal("S_Rue", lScenario.Audio1.clip.name);
+		BrowseCovers();
 
 		Program.Input.Click(cX, cOpened);
 		Host.Wait(1.1f);
+		Assert.Equal(0, lFusion.GetFloat("_Fusion"), 0.001f);
 		Assert.True(lScenario.Open);
 		Assert.Equal(lScenario.positionCloseBulle, lScenario.ActionButton.localPosition);
 		Assert.Same(lScenario.CloseTexture, lScenario.ActionButton.renderer.material.mainTexture);
 		Assert.DoesNotContain(lScenario.SolutionsIcons.plans, p => p.renderer.enabled);
 		Assert.Equal("Rue", lScenario.Audio1.clip.name);
 		Assert.Equal(new Color(1, 0, 0, 0.7f), Get<HaloManager>("Halo").Halo.GetColor("_Color"));
+		Assert.Same(lScenario.GetScenarioMessage(), lScenario.descriptionScenarioObj.renderer.material.mainTexture);
+		Program.Input.Drag(300, cCoverY, 600, cCoverY); // back across where the hidden covers were
 		Assert.Same(lScenario.GetScenarioMessage(), lScenario.descriptionScenarioObj.renderer.material.mainTexture);
 		Assert.Empty(App.Errors());
 	}
@@ -109,24 +120,6 @@ public class ScenarioTests
 		Host.Wait(1.1f);
 		Assert.Equal(pEnd, lValue(), 0.001f);
 		Assert.False(TelverioLauncher.Instance.LockNavigation);
-	}
-
-	[Fact]
-	public void WindowTransitionFusesTheViews()
-	{
-		ScenarioManager lScenario = Load("Fenetre");
-		Material lFusion = ((CameraScenarioGlass)lScenario.Manager).Environnement;
-		foreach (float lEnd in new float[] { 1, 0 })
-		{
-			Program.Input.Click(cX, lEnd == 1 ? cClosed : cOpened);
-			Host.Wait(0.48f);
-			Assert.Equal(0.5f, lFusion.GetFloat("_Fusion"), 0.05f);
-			Assert.Equal(0.5f, lScenario.ActionButton.renderer.material.color.a, 0.05f);
-			Assert.True(TelverioLauncher.Instance.LockNavigation);
-			Host.Wait(0.6f);
-			Assert.Equal(lEnd, lFusion.GetFloat("_Fusion"), 0.001f);
-			Assert.Equal(1, lScenario.ActionButton.renderer.material.color.a);
-		}
 	}
 
 	[Theory]

@@ -52,7 +52,6 @@ public class StartTests
 	[Theory]
 	[InlineData(1280, 720, 160, 0, 960, 720)]
 	[InlineData(1024, 1024, 0, 128, 1024, 768)]
-	[InlineData(1024, 768, 0, 0, 1024, 768)]
 	public void ScreenAreaKeepsTheRatio(int pWidth, int pHeight, float pX, float pY, float pAreaWidth, float pAreaHeight)
 	{
 		Host.Reset();

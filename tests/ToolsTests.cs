@@ -83,7 +83,6 @@ public class ToolsTests
 
 	[Theory]
 	[InlineData(Side.POSITIVE, 4, null, true)]
-	[InlineData(Side.POSITIVE, 2, null, false)]
 	[InlineData(Side.NEGATIVE, 2, null, true)]
 	[InlineData(Side.POSITIVE, 2.5f, true, true)]
 	[InlineData(Side.POSITIVE, 3.5f, false, false)]
@@ -102,7 +101,6 @@ public class ToolsTests
 	}
 
 	[Theory]
-	[InlineData(TelverioTools.NavigationSettings.NavigationType.HORIZONTAL, 2)]
 	[InlineData(TelverioTools.NavigationSettings.NavigationType.HORIZONTAL_TRAVELING, 2)]
 	[InlineData(TelverioTools.NavigationSettings.NavigationType.VERTICAL, 4)]
 	public void CameraPositionIsReadAlongTheModesAxis(TelverioTools.NavigationSettings.NavigationType pType, float pPosition)

@@ -446,6 +446,7 @@ public class ScenarioManager : MonoBehaviour
         mAudioFiltred = false;
         PlaySound(false);
 
+        CoverFlowPicto.SetActiveRecursively(false);
         SolutionsIcons.HideCoverFlow();
         descriptionScenarioObj.renderer.material.mainTexture = GetScenarioMessage();
         var lGlassManager = Manager as CameraScenarioGlass;

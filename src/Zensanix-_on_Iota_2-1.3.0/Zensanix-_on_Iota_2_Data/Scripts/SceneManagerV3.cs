@@ -555,7 +555,7 @@ public class SceneManagerV3 : MonoBehaviour
                 
                 if (mIsShowingProduct)
                 {
-                    Vector2 lsize = CurveSize.ToVector2();
+                    Vector2 lsize = ProductSize.ToVector2();
                     TelverioLauncher.Instance.DisplayPopup(GetSolutionProduct(mCurrentSolution), lsize, false, new Rect(0.903f, 0.051f, 0.0654f, 0.0625f));
                 }
 
