@@ -15,17 +15,20 @@ public static class Program
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string lLanguage = null;
 		string lPlatform = null;
+		string lDevice = null;
 		for (int i = 0; i + 1 < pArgs.Length; i += 2)
 		{
 			if (pArgs[i] == "--language")
 				lLanguage = pArgs[i + 1];
 			else if (pArgs[i] == "--platform")
 				lPlatform = pArgs[i + 1];
+			else if (pArgs[i] == "--device")
+				lDevice = pArgs[i + 1];
 		}
 
 		Host.Reset();
 		Host.Echo = true;
-		Scenes.Setup(lLanguage, lPlatform);
+		Scenes.Setup(lLanguage, lPlatform, lDevice);
 		Host.Start(Scenes.Launcher);
 
 		string lLine;

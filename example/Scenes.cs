@@ -15,18 +15,34 @@ public static partial class Scenes
 	public const string Launcher = "Launcher";
 
 	/// <summary>
+	/// Whether the iOS device is an iPad (1024x768, the iPad menu bar) rather than an iPhone (960x640, the iPhone menu bar)
+	/// </summary>
+	public static bool IPad;
+
+	/// <summary>
 	/// Sets the device (system language, platform and its data layout) and registers the scenes
 	/// </summary>
 	/// <param name="pLanguage">En, Fr, It, Pt, Sp or a SystemLanguage name; null for English</param>
 	/// <param name="pPlatform">A RuntimePlatform name; null for the desktop player</param>
-	public static void Setup(string pLanguage, string pPlatform)
+	/// <param name="pDevice">iPad or iPhone: the iOS player on that device; null for the iPhone when the platform is IPhonePlayer</param>
+	public static void Setup(string pLanguage, string pPlatform, string pDevice = null)
 	{
 		if (pLanguage != null)
 			Host.SystemLanguage = Language(pLanguage);
 		if (pPlatform != null)
 			Host.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), pPlatform, true);
+		if (pDevice != null)
+			Host.Platform = RuntimePlatform.IPhonePlayer;
+		IPad = string.Equals(pDevice, "iPad", StringComparison.OrdinalIgnoreCase);
 		if (Host.Platform == RuntimePlatform.IPhonePlayer)
+		{
 			Host.DataPath = IPhoneLayout(Host.DataPath);
+			if (!IPad)
+			{
+				Host.ScreenWidth = 960;
+				Host.ScreenHeight = 640;
+			}
+		}
 
 		Host.RegisterScene(Launcher, BuildLauncher);
 		Host.RegisterScene("Home", BuildHome);
@@ -214,7 +230,7 @@ public static partial class Scenes
 
 		GameObject lMenu = new GameObject("MenuBar");
 		iPadMenuBarGUI lBar;
-		if (Host.Platform == RuntimePlatform.IPhonePlayer)
+		if (Host.Platform == RuntimePlatform.IPhonePlayer && !IPad)
 		{
 			iPhoneMenuBarGUI lPhone = lMenu.AddComponent<iPhoneMenuBarGUI>();
 			lPhone.backgroundTex = Blank(1024, 79);

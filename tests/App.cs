@@ -12,12 +12,12 @@ public static class App
 	/// <summary>
 	/// A fresh engine, the device set up, the scenes registered, the launcher started and run for that long
 	/// </summary>
-	public static void Start(string pLanguage = null, string pPlatform = null, float pWait = 1f, System.Action pDevice = null)
+	public static void Start(string pLanguage = null, string pPlatform = null, float pWait = 1f, System.Action pSetUp = null, string pDevice = null)
 	{
 		Host.Reset();
-		if (pDevice != null)
-			pDevice();
-		Scenes.Setup(pLanguage, pPlatform);
+		if (pSetUp != null)
+			pSetUp();
+		Scenes.Setup(pLanguage, pPlatform, pDevice);
 		Host.Start(Scenes.Launcher);
 		Host.Wait(pWait);
 	}

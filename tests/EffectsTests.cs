@@ -89,13 +89,14 @@ public class EffectsTests
 	}
 
 	[Theory]
-	[InlineData(960, 640, true)]
-	[InlineData(1024, 768, false)]
-	public void IPhoneScalingAppliesOnThreeByTwoScreensOnly(int pWidth, int pHeight, bool pScaled)
+	[InlineData("iPhone", true)] // 960x640
+	[InlineData("iPad", false)] // 1024x768
+	public void IPhoneScalingAppliesOnThreeByTwoScreensOnly(string pDevice, bool pScaled)
 	{
-		App.Start(pDevice: () => { Host.ScreenWidth = pWidth; Host.ScreenHeight = pHeight; });
+		App.Start(pDevice: pDevice);
 		Assert.Equal(pScaled ? new Rect(0, 0.05f, 1, 0.9f) : new Rect(0, 0, 1, 1), Camera.main.rect);
 		Assert.Equal(pScaled ? 2.6f : 3f, GameObject.Find("HouseButton").transform.localScale.x);
+		Assert.Equal(pScaled ? -0.2f : -0.5f, GameObject.Find("HouseButton").transform.position.y);
 	}
 
 	[Fact]
@@ -113,7 +114,7 @@ public class EffectsTests
 	[InlineData("", " => english version")]
 	public void ChooseLanguageLogsTheVersionForTheSavedLanguage(string pSaved, string pVersion)
 	{
-		App.Start(pDevice: () => PlayerPrefs.SetString("unity_lang", pSaved));
+		App.Start(pSetUp: () => PlayerPrefs.SetString("unity_lang", pSaved));
 		Assert.True(App.Logged(pVersion));
 	}
 

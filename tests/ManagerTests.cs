@@ -10,7 +10,7 @@ public class ManagerTests
 	/// </summary>
 	static void StartWith(string pFile, string pXml)
 	{
-		App.Start(pDevice: () =>
+		App.Start(pSetUp: () =>
 		{
 			string lAssets = Host.DataPath, lPath = Path.Combine(Path.GetTempPath(), "telverio-manager-" + Guid.NewGuid());
 			Directory.CreateDirectory(Path.Combine(lPath, "Config"));

@@ -22,7 +22,7 @@ public class MenuTests
 	// Click at a GUI point (origin top left), then run a second
 	static void Click(float pX, float pY)
 	{
-		Program.Input.Click(pX, 768 - pY);
+		Program.Input.Click(pX, Screen.height - pY);
 		Host.Wait(1);
 	}
 
@@ -61,27 +61,27 @@ public class MenuTests
 	[Fact]
 	public void J6_IPhoneBarPlaysTheSameRoles()
 	{
-		App.Start(pPlatform: "IPhonePlayer");
+		App.Start(pDevice: "iPhone"); // 960x640, the bar spans GUI y 574-640
 		Assert.IsType<iPhoneMenuBarGUI>(Bar);
 		Assert.Single(Drawn(4, 60)); // popup filet
 		Assert.Empty(Drawn(6, 62));
-		Program.Input.Move(500, 40);
+		Program.Input.Move(500, 30);
 		Assert.False(TelverioLauncher.Instance.EnableIHM);
-		Click(890, 720);
+		Click(833, 605);
 		Assert.True(TelverioLauncher.Instance.ActivePopup);
-		Click(869, 158);
+		Click(815, 132);
 		Assert.False(TelverioLauncher.Instance.ActivePopup);
 
 		Bar.SetCurrentCatalog("VitrageEn");
 		Host.Frame();
 		Assert.Single(Drawn(6, 62)); // separator
-		Assert.Equal("144.4 688.9 93 78", At(94, 72));
-		Click(40, 720);
-		Assert.Equal("0 582.9 130 53", At(130, 53));
-		Click(60, 600);
+		Assert.Equal("135.4 574.1 93 78", At(94, 72));
+		Click(40, 605);
+		Assert.Equal("0 468.1 130 53", At(130, 53));
+		Click(60, 494);
 		Assert.Equal("VitrageEn", TelverioLauncher.Instance.NextScene);
 		Host.Wait(2);
-		Click(990, 720);
+		Click(928, 606);
 		Assert.Equal("Home", TelverioLauncher.Instance.NextScene);
 	}
 
@@ -193,13 +193,13 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData("IPhonePlayer", "Fr", "http://itunes.apple.com/fr/app/glass-compass/idAPP_STORE_ID?mt=8")]
+	[InlineData("IPhonePlayer", "Fr", "http://itunes.apple.com/fr/app/glass-compass/idAPP_STORE_ID?mt=8")] // the iPad on iOS
 	[InlineData("Android", "En", "https://play.google.com/store/apps/details?id=com.dorravel.glass&feature=search_result&hl=en")]
 	[InlineData("WindowsPlayer", "Fr", null)]
 	public void CompassOpensTheStoreOfPlatformAndLanguage(string pPlatform, string pLanguage, string pUrl)
 	{
-		App.Start(pLanguage);
-		Host.Platform = (RuntimePlatform)System.Enum.Parse(typeof(RuntimePlatform), pPlatform);
+		App.Start(pLanguage, pDevice: "iPad");
+		Host.Platform = (RuntimePlatform)System.Enum.Parse(typeof(RuntimePlatform), pPlatform); // the other stores' platforms set once the iOS data is read
 		Click(932, 728);
 		Assert.Equal(pUrl == null ? new string[0] : new[] { "Application.OpenURL: " + pUrl }, Host.Log.Where(l => l.Contains("OpenURL")));
 	}
