@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -45,6 +46,35 @@ public class ManagerTests
 		TelverioManager.AppConfig.SolutionConfig lSolution = lConfig.selectScenario("Fenetre").selectSolution("Acoustique");
 		Assert.Same(lConfig.catalog.selectType("Vitrage"), lSolution.type);
 		Assert.True(lSolution.isActive);
+	}
+
+	[Theory]
+	[InlineData("catalogue.xml", "<catalogs><catalog name='Telverio'><typeSolution name='Vitrage'><solution name='Simple' market='R'/></typeSolution></catalog></catalogs>")] // no sound
+	[InlineData("scenarios.xml", "<scenarios><scenario name='Cloison'><solution name='Simple'/></scenario></scenarios>")] // no sound
+	[InlineData("ihm.xml", "<ihms><ihm name='Default' lang='F.png' en='E.png'><home name='Home'/></ihm></ihms>")] // no catalog nor scenario screen
+	[InlineData("config.xml", "<telverio ihm='Default'><catalog name='C'/><scenarios><scenario name='Fenetre'><solution name='Simple' active='true'/></scenario></scenarios></telverio>")] // a solution the catalog lacks
+	public void ElementMissingAPartLeavesTheRestParsed(string pFile, string pXml)
+	{
+		StartWith(pFile, pXml);
+		TelverioManager lManager = TelverioManager.Instance;
+		Assert.Empty(App.Errors());
+		Assert.True(lManager.catalogs != null && lManager.ihms != null && lManager.scenarios != null);
+	}
+
+	[Fact]
+	public void ShutdownDelayReadsTheSameInACommaCulture()
+	{
+		CultureInfo lCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try
+		{
+			StartWith("config.xml", "<telverio ihm='Default' shutdown='2.5'/>");
+			Assert.Equal(2.5f, TelverioManager.Instance.configuration.shutdownDelay);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = lCulture;
+		}
 	}
 
 	[Theory]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Nav = TelverioTools.NavigationSettings.NavigationType;
@@ -104,6 +105,20 @@ public class NavigationTests
 	}
 
 	[Theory]
+	[InlineData(Nav.HORIZONTAL, -1)]
+	[InlineData(Nav.HORIZONTAL_TRAVELING, 1)]
+	public void ClampHoldsWhenTheStartLooksBack(Nav pType, float pX)
+	{
+		NavigationManager lNavigation = Rig(pType);
+		lNavigation.Settings.InitialPosition.transform.rotation = Quaternion.Euler(0, 180, 0);
+		lNavigation.Settings.HorizontalParameters.Left.transform.position = new Vector3(2, 0, -10);
+		lNavigation.Settings.HorizontalParameters.Right.transform.position = new Vector3(-2, 0, -10);
+		lNavigation.InitializeNavigation();
+		Program.Input.Drag(200, 400, 250, 400);
+		Near(pX, lNavigation.transform.position.x);
+	}
+
+	[Theory]
 	[InlineData(true, 1.23f)]
 	[InlineData(false, 1)]
 	public void VelocityCarriesTheCameraAfterRelease(bool pVelocity, float pX)
@@ -140,6 +155,17 @@ public class NavigationTests
 		Assert.InRange(lCamera.position.x, -4, -0.5f);
 		Assert.Equal(pOrbits, System.Math.Abs(lCamera.position.magnitude - 10) < 0.01f);
 		LooksAtOrigin(lCamera);
+	}
+
+	[Fact]
+	public void AnimatedVelocityKeepsItsDirection()
+	{
+		NavigationManager lNavigation = Rig(Nav.ANIMATED);
+		lNavigation.Settings.UseVelocity = true;
+		lNavigation.Settings.AnimatedParameters.Switch.Side = TelverioTools.Zone.ZoneSide.POSITIVE;
+		Program.Input.Drag(200, 400, 300, 400);
+		float[] lXs = Enumerable.Range(0, 5).Select(i => { Host.Frame(); return lNavigation.transform.position.x; }).ToArray();
+		Assert.True(lXs.Zip(lXs.Skip(1), (a, b) => b < a).All(b => b), string.Join(" ", lXs));
 	}
 
 	[Fact]

@@ -78,11 +78,13 @@ public class ScenarioTests
 		Host.Wait(0.26f);
 		Assert.True(TelverioLauncher.Instance.LockNavigation);
 		Assert.InRange(Alpha(), 0.4f, 0.6f);
+		Assert.Equal(1 - Alpha(), lListener.Audio.volume, 0.05f);
 		Host.Wait(0.26f);
 		Assert.False(lListener.camera.enabled);
 		Assert.True(lEmetor.camera.enabled);
 		Host.Wait(0.5f);
 		Assert.Equal(0, Alpha());
+		Assert.Equal(1, lEmetor.Audio.volume);
 		Assert.False(TelverioLauncher.Instance.LockNavigation);
 
 		lEmetor.GotoPreviousManager(CameraManager.Transition.Close);

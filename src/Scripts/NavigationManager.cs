@@ -118,7 +118,7 @@ public class NavigationManager : MonoBehaviour
 			mMinAzimuth += mNavigationDir.y;
 			mMaxAzimuth += mNavigationDir.y;
 			
-			mBabeDir = Vector3.right;			
+			mBabeDir = Vector3.left;			
 			mBabeMin = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMin.transform.position).x;
 			mBabeMax = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMax.transform.position).x;
 			
@@ -183,13 +183,14 @@ public class NavigationManager : MonoBehaviour
 					Vector3 lMin = mNavigationDir*mNavigationMin;
 					lMax = Settings.InitialPosition.transform.TransformPoint(lMax);
 					lMin = Settings.InitialPosition.transform.TransformPoint(lMin);
+					Vector3 lBound = lMax;
 
 					lMax.x = Mathf.Max(lMin.x,lMax.x);
 					lMax.y = Mathf.Max(lMin.y,lMax.y);
 					lMax.z = Mathf.Max(lMin.z,lMax.z);
-					lMin.x = Mathf.Min(lMin.x,lMax.x);
-					lMin.y = Mathf.Min(lMin.y,lMax.y);
-					lMin.z = Mathf.Min(lMin.z,lMax.z);
+					lMin.x = Mathf.Min(lMin.x,lBound.x);
+					lMin.y = Mathf.Min(lMin.y,lBound.y);
+					lMin.z = Mathf.Min(lMin.z,lBound.z);
 
 					mCamera.position = TelverioTools.ClampVector3(mCamera.position,lMin,lMax);
 
@@ -242,13 +243,14 @@ public class NavigationManager : MonoBehaviour
 					Vector3 lMin = mNavigationDir*mNavigationMin;
 					lMax = Settings.InitialPosition.transform.TransformPoint(lMax);
 					lMin = Settings.InitialPosition.transform.TransformPoint(lMin);
+					Vector3 lBound = lMax;
 
 					lMax.x = Mathf.Max(lMin.x,lMax.x);
 					lMax.y = Mathf.Max(lMin.y,lMax.y);
 					lMax.z = Mathf.Max(lMin.z,lMax.z);
-					lMin.x = Mathf.Min(lMin.x,lMax.x);
-					lMin.y = Mathf.Min(lMin.y,lMax.y);
-					lMin.z = Mathf.Min(lMin.z,lMax.z);
+					lMin.x = Mathf.Min(lMin.x,lBound.x);
+					lMin.y = Mathf.Min(lMin.y,lBound.y);
+					lMin.z = Mathf.Min(lMin.z,lBound.z);
 
 					mCamera.position = TelverioTools.ClampVector3(mCamera.position,lMin,lMax);
 
@@ -323,7 +325,7 @@ public class NavigationManager : MonoBehaviour
 			
 			if(!Settings.AnimatedParameters.Switch.isInZone(mCamera,mChangeState))
 			{
-				mNavigationPos = -lTranslation.x * Settings.HorizontalParameters.Factor;
+				mNavigationPos = lTranslation.x * Settings.HorizontalParameters.Factor;
 				
 				if(mNavigationPos != 0.0f)
 				{

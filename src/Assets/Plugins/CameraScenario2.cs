@@ -150,6 +150,14 @@ public class CameraScenario2 : CameraManager
                     break;
             }
         }        
+
+        if(mAnimateVolume) {
+            GUITexture tex = FindObjectOfType(typeof(GUITexture)) as GUITexture;
+            if (tex && tex.name == "iTween Camera Fade")
+            {
+                Audio.volume = 1f - tex.guiTexture.color.a;
+            }
+        }
     }
 
     /// <summary>
@@ -192,6 +200,8 @@ public class CameraScenario2 : CameraManager
                     tex.guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 1f);
                     yield return StartCoroutine(fadeAnim(0f, FadeDuration));
                     mAnimateVolume = false;
+
+                    Audio.volume = 1f;
                 }
                 TelverioLauncher.Instance.MenuBar.Mode = iPadMenuBarGUI.DisplayMode.SCENARIO;
                 break;
@@ -254,6 +264,8 @@ public class CameraScenario2 : CameraManager
                     tex.guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0f);
                     yield return StartCoroutine(fadeAnim(1f, FadeDuration));
                     mAnimateVolume = false;
+
+                    Audio.volume = 0f;
                 }
                 break;
 

@@ -86,7 +86,7 @@ public class TelverioManager : MonoBehaviour
         //id the shutdown attribute exists, set it as application's delay
         XmlAttribute shutdown       = attrs["shutdown"];
         if(shutdown != null)
-        { mConfiguration.shutdownDelay = float.Parse(shutdown.InnerXml); }
+        { mConfiguration.shutdownDelay = float.Parse(shutdown.InnerXml, System.Globalization.CultureInfo.InvariantCulture); }
         
         XmlNode catNode             = lXMLdocument.DocumentElement.SelectSingleNode("catalog");
         if(catNode == null || catNode.Attributes["name"] == null)
@@ -142,7 +142,7 @@ public class TelverioManager : MonoBehaviour
                     if(sname != null && sactive != null)
                     {
                         AppConfig.SolutionConfig myCatSolution = catalog.selectSolution(sname.InnerXml);
-                        AppConfig.SolutionConfig mySolution = new AppConfig.SolutionConfig(myCatSolution.type, sname.InnerXml, bool.Parse(sactive.InnerXml));
+                        AppConfig.SolutionConfig mySolution = new AppConfig.SolutionConfig(myCatSolution == null ? null : myCatSolution.type, sname.InnerXml, bool.Parse(sactive.InnerXml));
                         myScenario.addSolution(mySolution.name, mySolution);
                     }
                 }
@@ -210,7 +210,8 @@ public class TelverioManager : MonoBehaviour
                                     if(attr_lang != null && attr_en != null)
                                     {mySolution.curvePath = new LocalizedString(attr_lang.InnerXml, attr_en.InnerXml);}
                                 }
-                                mySolution.soundPrefix      = sound.Attributes["id"].InnerXml;
+                                if(sound != null)
+                                {mySolution.soundPrefix      = sound.Attributes["id"].InnerXml;}
                                 
                                 myType.addSolution(mySolution.name, mySolution);
                             }
@@ -256,7 +257,7 @@ public class TelverioManager : MonoBehaviour
     //parse a screen node
     private IHM.ScreenMenu ParseScreenMenu(XmlNode lNode)
     {
-        XmlAttribute name      = lNode.Attributes["name"];
+        XmlAttribute name      = lNode == null ? null : lNode.Attributes["name"];
         if (name == null)
             return null;
         IHM.ScreenMenu screen  = new IHM.ScreenMenu(name.InnerXml);
@@ -317,7 +318,8 @@ public class TelverioManager : MonoBehaviour
                             if(attr_lang != null && attr_en != null)
                             { mySolution.iconPath = new LocalizedString(attr_lang.InnerXml, attr_en.InnerXml); }
                         }
-                        mySolution.soundPrefix= sound.Attributes["id"].InnerXml;
+                        if(sound != null)
+                        { mySolution.soundPrefix= sound.Attributes["id"].InnerXml; }
 
                         scenario.addSolution(mySolution.name, mySolution);
                     }

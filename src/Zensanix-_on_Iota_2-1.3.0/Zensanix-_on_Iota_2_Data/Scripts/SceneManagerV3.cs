@@ -471,7 +471,7 @@ public class SceneManagerV3 : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.S))
         {
             mCurrentSolution++;
-            if (mCurrentSolution >= TextureSolutions.Length)
+            if (mCurrentSolution >= GetSolutionCount())
             {
                 mCurrentSolution = 0;
             }
@@ -526,6 +526,7 @@ public class SceneManagerV3 : MonoBehaviour
         {
             Destroy(lProduct);
         }
+        mSolutionProducts.Clear();
 
         foreach (Texture2D lIcon in mSolutionIcons.Values)
         {
@@ -536,6 +537,7 @@ public class SceneManagerV3 : MonoBehaviour
         {
             Destroy(lSound);
         }
+        mAudioClips.Clear();
     }
 
     /// <summary>

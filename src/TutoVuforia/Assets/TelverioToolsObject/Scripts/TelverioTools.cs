@@ -574,7 +574,7 @@ public class TelverioTools
 		
 		public void updateSize()
 		{
-			Top = Top * Screen.width;
+			Top = Top * Screen.height;
 			Left = Left * Screen.width;
 			Spacing = Spacing * Screen.height;
 			Width = Width * Screen.width;
