@@ -7,7 +7,7 @@ public class NavigationManager : MonoBehaviour
 
 	public TelverioTools.NavigationSettings Settings;
 
-	public bool BabeBool = false;
+	public bool AudioFiltred = false;
 
 	void Start ()
 	{
@@ -118,9 +118,9 @@ public class NavigationManager : MonoBehaviour
 			mMinAzimuth += mNavigationDir.y;
 			mMaxAzimuth += mNavigationDir.y;
 			
-			mBabeDir = Vector3.left;			
-			mBabeMin = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMin.transform.position).x;
-			mBabeMax = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMax.transform.position).x;
+			mAnimatedDir = Vector3.left;			
+			mAnimatedMin = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMin.transform.position).x;
+			mAnimatedMax = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.BorderMax.transform.position).x;
 			
 			mChangeState = true;
 			Settings.AnimatedParameters.Switch.initZone();
@@ -145,7 +145,7 @@ public class NavigationManager : MonoBehaviour
 		UpdateTravelingX();
 		UpdateCameraTarget();
 		UpdateCameraPositionTarget();
-		UpdateBabe();
+		UpdateAnimated();
 		UpdatePath();
 	}
 	
@@ -316,7 +316,7 @@ public class NavigationManager : MonoBehaviour
 	
 	}
 	
-	public void UpdateBabe ()
+	public void UpdateAnimated ()
 	{
 		if(Settings.Type == TelverioTools.NavigationSettings.NavigationType.ANIMATED)
 		{
@@ -329,11 +329,11 @@ public class NavigationManager : MonoBehaviour
 				
 				if(mNavigationPos != 0.0f)
 				{
-					Settings.HorizontalParameters.Surrogate.transform.Translate(mBabeDir * mNavigationPos * TelverioLauncher.Instance.Sensitivity);
+					Settings.HorizontalParameters.Surrogate.transform.Translate(mAnimatedDir * mNavigationPos * TelverioLauncher.Instance.Sensitivity);
 					Vector3 lPos = Settings.InitialPosition.transform.InverseTransformPoint(Settings.HorizontalParameters.Surrogate.transform.position);
 					
-					if(lPos.x <= mBabeMax+Settings.Delta && lPos.x >= mBabeMin-Settings.Delta)
-						mCamera.Translate(mBabeDir * mNavigationPos * TelverioLauncher.Instance.Sensitivity);
+					if(lPos.x <= mAnimatedMax+Settings.Delta && lPos.x >= mAnimatedMin-Settings.Delta)
+						mCamera.Translate(mAnimatedDir * mNavigationPos * TelverioLauncher.Instance.Sensitivity);
 					else
 						mNavigationPos = 0.0f;
 					
@@ -407,9 +407,9 @@ public class NavigationManager : MonoBehaviour
 	protected float mMinAzimuth;
 	protected float mMaxAzimuth;
 
-	protected Vector3 mBabeDir;
-	protected float mBabeMin;
-	protected float mBabeMax;
+	protected Vector3 mAnimatedDir;
+	protected float mAnimatedMin;
+	protected float mAnimatedMax;
 	
 	protected bool mChangeState;
 	

@@ -156,7 +156,7 @@ public class SceneManagerV3 : MonoBehaviour
     protected bool mIsChangingRoom = false;
     protected bool mIsShowingCurve = false;
     protected bool mIsShowingProduct = false;
-    protected bool mBabeBool2 = false;
+    protected bool mSoundsLoaded = false;
 
     private AudioClip cliptest;
 
@@ -466,7 +466,7 @@ public class SceneManagerV3 : MonoBehaviour
         }
 
         //Gestion du Nav connexion
-        Manager.mNavigation.BabeBool = mAudioFiltred;
+        Manager.mNavigation.AudioFiltred = mAudioFiltred;
 
         if (Input.GetKeyUp(KeyCode.S))
         {
@@ -582,7 +582,7 @@ public class SceneManagerV3 : MonoBehaviour
 
 
             //Logo de chargement des sons
-            if (!mBabeBool2)
+            if (!mSoundsLoaded)
             {
                 Vector2 lsize = new Vector2(160, 23);
                 Vector2 lPos = new Vector2((Screen.width - lsize.x) / 2, (Screen.height - lsize.y) / 2);
@@ -801,7 +801,7 @@ public class SceneManagerV3 : MonoBehaviour
     /// <param name="pSoundURLs">Sounds to load per key</param>
     private IEnumerator LoadSound(IDictionary<string, string> pSoundURLs)
     {
-        mBabeBool2 = false;
+        mSoundsLoaded = false;
         foreach (KeyValuePair<string, string> lSound in pSoundURLs)
         {
             // this part of code follows the guidelines
@@ -838,7 +838,7 @@ public class SceneManagerV3 : MonoBehaviour
 
         Manager.OpenManager(CameraManager.Transition.Open);
         EnableManager();
-        mBabeBool2 = true;
+        mSoundsLoaded = true;
     }
 
     private IEnumerator LoadSound(KeyValuePair<string, string> lSound)
