@@ -106,7 +106,7 @@ public class TelverioLauncher : MonoBehaviour
 		get { return mManager; }
 	}
 	
-	private static TelverioLauncher sSettings;
+	private static TelverioLauncher sLauncher;
 	private float elapsedTime; //Timer
 	protected Vector3 mOldMousePosition;
 	
@@ -116,13 +116,13 @@ public class TelverioLauncher : MonoBehaviour
 	{
 		get
 		{
-			if (!sSettings)
+			if (!sLauncher)
 			{ // Create
 				GameObject lObj = new GameObject("TelverioLauncher");
-				sSettings = lObj.AddComponent<TelverioLauncher>();
+				sLauncher = lObj.AddComponent<TelverioLauncher>();
 			}
 			
-			return sSettings;
+			return sLauncher;
 		}
 	}
 	
@@ -156,10 +156,10 @@ public class TelverioLauncher : MonoBehaviour
 
 		DontDestroyOnLoad(transform.gameObject);
 
-		if (sSettings)
+		if (sLauncher)
 			return;
 		
-		sSettings = this;
+		sLauncher = this;
 	}
 	
 	// Use this for initialization

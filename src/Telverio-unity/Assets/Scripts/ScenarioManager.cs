@@ -48,7 +48,7 @@ public class ScenarioManager : MonoBehaviour
 
 
     protected bool mOpen;
-    protected bool pIsActioned;
+    protected bool mIsActioned;
 
     public bool Open { get { return mOpen; } }
 
@@ -242,9 +242,9 @@ public class ScenarioManager : MonoBehaviour
             {
                 if (isSGGlassScenario)
                 {
-                    if (lHit.transform == ActionButton && !pIsActioned)
+                    if (lHit.transform == ActionButton && !mIsActioned)
                     {
-                        pIsActioned = true;
+                        mIsActioned = true;
                         if (mOpen)
                         {
                             StartCoroutine(CloseWindow());
@@ -257,14 +257,14 @@ public class ScenarioManager : MonoBehaviour
                 }
                 else
                 {
-                    if (lHit.transform == GotoListenerButton && !pIsActioned)
+                    if (lHit.transform == GotoListenerButton && !mIsActioned)
                     {
-                        pIsActioned = true;
+                        mIsActioned = true;
                         StartCoroutine(GotoListener());
                     }
-                    else if (lHit.transform == GotoEmetterButton && !pIsActioned)
+                    else if (lHit.transform == GotoEmetterButton && !mIsActioned)
                     {
-                        pIsActioned = true;
+                        mIsActioned = true;
                         StartCoroutine(GotoEmetor());
                     }
                 }
@@ -402,7 +402,7 @@ public class ScenarioManager : MonoBehaviour
 
         TelverioLauncher.Instance.CurrentCamera = EmetorManager;
 
-        pIsActioned = false;
+        mIsActioned = false;
     }
 
     IEnumerator GotoListener()
@@ -438,7 +438,7 @@ public class ScenarioManager : MonoBehaviour
 
         TelverioLauncher.Instance.CurrentCamera = ListenerManager;
 
-        pIsActioned = false;
+        mIsActioned = false;
     }
 
     IEnumerator OpenWindow()
@@ -463,7 +463,7 @@ public class ScenarioManager : MonoBehaviour
             lCurrentHandler.HandleWindowAnimation(mOpen);
         }
         lGlassManager.transitionType = CameraScenarioGlass.TransitionType.SCENE;
-        pIsActioned = false;
+        mIsActioned = false;
     }
 
     IEnumerator CloseWindow()
@@ -486,7 +486,7 @@ public class ScenarioManager : MonoBehaviour
             lCurrentHandler.HandleWindowAnimation(mOpen);
         }
         lGlassManager.transitionType = CameraScenarioGlass.TransitionType.SCENE;
-        pIsActioned = false;
+        mIsActioned = false;
         mAudioFiltred = true;
         mCurrentSolution = 0;
         PlaySound(false);
