@@ -62,7 +62,7 @@ public class CoverFlow : MonoBehaviour
 		{
 			if(cur-(this.idMiddle-i) < this.textures.Length && cur-(this.idMiddle-i) >= 0)
 			{
-               this.plans[i].renderer.material.mainTexture = ( Texture2D ) this.textures[cur-(this.idMiddle-i)] ;
+               this.plans[i].renderer.material.mainTexture = this.textures[cur-(this.idMiddle-i)] ;
             }
             else
 			{
@@ -140,7 +140,7 @@ public class CoverFlow : MonoBehaviour
 		{
 			if(cur-(this.idMiddle-i) < this.textures.Length && this.cur-(this.idMiddle-i) >= 0)
 			{
-				this.plans[i].renderer.material.mainTexture = (Texture2D)this.textures[cur-(this.idMiddle-i)] ;
+				this.plans[i].renderer.material.mainTexture = this.textures[cur-(this.idMiddle-i)] ;
 			}
 			else
 			{

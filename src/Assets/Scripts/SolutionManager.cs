@@ -57,11 +57,10 @@ public class SolutionManager
 			if ((lAvaibility != null) && lAvaibility.Active)
 			{
 			    Debug.Log("    solution name : " + lSolution.Name);
-			    (mSolutionsList).Add(lSolution.Name);
+			    mSolutionsList.Add(lSolution.Name);
 			}
 		}
 		
-		ArrayList mAvailableSolutions = new ArrayList();
 		for (int lIdx=0; lIdx<GetSolutionCount(); lIdx++)
 		{
 			GetSolutionIcon(lCatalogName, lIdx);
@@ -129,11 +128,11 @@ public class SolutionManager
 		default:
 		case RuntimePlatform.WindowsPlayer:
 		case RuntimePlatform.WindowsEditor:
-	        (mAudioClips)[lSound.Key] = www.GetAudioClip(true, false, AudioType.MPEG);
+	        mAudioClips[lSound.Key] = www.GetAudioClip(true, false, AudioType.MPEG);
 			break;
 		
 		case RuntimePlatform.IPhonePlayer:
-	        (mAudioClips)[lSound.Key] = www.GetAudioClip(true, false, AudioType.AUDIOQUEUE);
+	        mAudioClips[lSound.Key] = www.GetAudioClip(true, false, AudioType.AUDIOQUEUE);
 			break;
 		}
 		www = null; 
@@ -141,21 +140,21 @@ public class SolutionManager
 	
 	public string GetSolutionName(int pSolutionID)
 	{
-	    if (pSolutionID < (mSolutionsList).Count)
-			return (mSolutionsList)[pSolutionID];
+	    if (pSolutionID < mSolutionsList.Count)
+			return mSolutionsList[pSolutionID];
 		return string.Empty;
 	}
 	
 	public int GetSolutionCount()
 	{
-		return (mSolutionsList).Count;
+		return mSolutionsList.Count;
 	}
 	
 	public Texture2D GetSolutionDesc(string lCatalogName, int pSolutionIndex)
 	{
 	    string lSolutionName = GetSolutionName(pSolutionIndex);
 	    Texture2D lDesc;
-	    (mSolutionDescs).TryGetValue(lSolutionName, out lDesc);
+	    mSolutionDescs.TryGetValue(lSolutionName, out lDesc);
 		if (lDesc == null)
 		{
 			lDesc = new Texture2D(16, 16, TextureFormat.RGB24, false);
@@ -163,7 +162,7 @@ public class SolutionManager
 		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Description/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.DescriptionPath, lDesc);
 			
-			(mSolutionDescs) [lSolutionName] = lDesc;
+			mSolutionDescs[lSolutionName] = lDesc;
 		}
 		return lDesc;
 	}
@@ -171,7 +170,7 @@ public class SolutionManager
 	{
 	    string lSolutionName = GetSolutionName(pSolutionIndex);
 	    Texture2D lCurve;
-	    (mSolutionCurves).TryGetValue(lSolutionName, out lCurve);
+	    mSolutionCurves.TryGetValue(lSolutionName, out lCurve);
 		if (lCurve == null)
 		{
 			lCurve = new Texture2D(64, 64, TextureFormat.RGB24, false);
@@ -179,21 +178,21 @@ public class SolutionManager
 		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Curve/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.CurvePath, lCurve);
 			
-			(mSolutionCurves) [lSolutionName] = lCurve;
+			mSolutionCurves[lSolutionName] = lCurve;
 		}
 		return lCurve;
 	}
 	public Texture2D GetSolutionProduct(string lCatalogName, int pSolutionIndex)
 	{
 	    string lSolutionName = GetSolutionName(pSolutionIndex);
-	    if ((mSolutionProducts).ContainsKey(lSolutionName))
-			return (mSolutionProducts)[lSolutionName];
+	    if (mSolutionProducts.ContainsKey(lSolutionName))
+			return mSolutionProducts[lSolutionName];
 		
 	    Texture2D lProduct = new Texture2D(64, 64, TextureFormat.RGB24, false);
 		ConfigurationManager.CatalogSolution lSolution = TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Types[lCatalogName].Solutions[lSolutionName];
 	    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/PlusProduct/";
 		TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.ProductPath, lProduct);
-		(mSolutionProducts) [lSolutionName] = lProduct;
+		mSolutionProducts[lSolutionName] = lProduct;
 			
 		return lProduct;
 	}
@@ -201,7 +200,7 @@ public class SolutionManager
 	{
 	    string lSolutionName = GetSolutionName(pSolutionIndex);
 	    Texture2D lIcon;
-	    (mSolutionIcons).TryGetValue(lSolutionName, out lIcon);
+	    mSolutionIcons.TryGetValue(lSolutionName, out lIcon);
 		if (lIcon == null)
 		{
 			lIcon = new Texture2D(256, 256, TextureFormat.RGB24, false);
@@ -209,7 +208,7 @@ public class SolutionManager
 		    string prefix = Application.dataPath + "/StreamingAssets/Telverio/Catalogue/"+mCatalogName+"/"+lCatalogName+"/Textures/Thumbnail/";
 			TelverioTools.LoadTexture(prefix+TelverioLauncher.Instance.CurrentLanguage+"/"+lSolution.IconPath, lIcon);
 			
-			(mSolutionIcons) [lSolutionName] = lIcon;
+			mSolutionIcons[lSolutionName] = lIcon;
 		}
 		return lIcon;
 	}

@@ -132,7 +132,7 @@ public class TelverioLauncher : MonoBehaviour
 	{
 		SetSystemLanguage();
 		
-		MainCamera.Ratio = new Vector2((float)Screen.width, (float)Screen.height);
+		MainCamera.Ratio = new Vector2(Screen.width, Screen.height);
 
 		if (Application.platform == RuntimePlatform.Android)
 		{
@@ -307,7 +307,7 @@ public class TelverioLauncher : MonoBehaviour
 	{
 		if (mLanguageHandlers != null)
 		{
-			int lId = mLanguageHandlers.Add(pHandler);
+			mLanguageHandlers.Add(pHandler);
 		}
 	}
 	
@@ -483,8 +483,7 @@ public class TelverioLauncher : MonoBehaviour
 			else if (Input.GetMouseButton(0))
 			{
 				Instance.resetTimer();
-				Vector3 lMousePos = Input.mousePosition;
-				Vector3 lTranslateCoord = lMousePos - mOldMousePosition;
+				Vector3 lTranslateCoord = Input.mousePosition - mOldMousePosition;
 				mOldMousePosition = Input.mousePosition;
 				lMove.x = lTranslateCoord.x;
 				lMove.y = lTranslateCoord.y;

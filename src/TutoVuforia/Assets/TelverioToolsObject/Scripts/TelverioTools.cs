@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 
-using UnityEngine;
-using System.IO;
-
 /// <summary>
 /// Helper class
 /// </summary>
@@ -48,8 +45,7 @@ public class TelverioTools
 		int startIndex =0;
 		
 		
-		string imageLocation = pTexturePath;
-		fileStream = new FileStream(imageLocation, FileMode.Open, FileAccess.Read);
+		fileStream = new FileStream(pTexturePath, FileMode.Open, FileAccess.Read);
 		imageUserListBuffer = new byte[fileStream.Length];
 		
 		totalLength = (int)fileStream.Length;
