@@ -82,11 +82,11 @@ public class ScenarioManager : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            pathPlatform = Application.dataPath + "/Raw" + "/Telverio";
+            pathPlatform = Application.dataPath + "/Raw/Telverio";
         }
         else
         {
-            pathPlatform = Application.dataPath + "/" + "StreamingAssets" + "/Telverio";
+            pathPlatform = Application.dataPath + "/StreamingAssets/Telverio";
         }
 
         Bulle.material.mainTexture = GetCommonTexture("Bulle.png");
@@ -188,8 +188,7 @@ public class ScenarioManager : MonoBehaviour
         IDictionary<string, string> lSoundURLs = new Dictionary<string, string>();
 
         string lPath = pathPlatform + "/Catalogue/" +
-                       TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/" + "Commun" + "/" +
-                       "Sons" + "/";
+                       TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/Commun/Sons/";
         lSoundURLs.Add(SoundName, CreateSoundURL(lPath, SoundName));
 
         foreach (string lSolutionName in mSolutionsList)
@@ -200,8 +199,7 @@ public class ScenarioManager : MonoBehaviour
             ConfigurationManager.CatalogSolution lCatalogSolution = lCatalogType.Solutions[lSolution.Name];
 
             lPath = pathPlatform + "/Catalogue/" +
-                    TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/" + lCatalogType.Name + "/" +
-                    "SonsFiltres" + "/";
+                    TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/" + lCatalogType.Name + "/SonsFiltres/";
             string lSoundName = lCatalogSolution.SoundPrefix + SoundName;
 
             lSoundURLs.Add(lSoundName, CreateSoundURL(lPath, lSoundName));
@@ -538,7 +536,7 @@ public class ScenarioManager : MonoBehaviour
         Texture2D lMessage = new Texture2D(MessageSize.Width, MessageSize.Height, TextureFormat.ARGB32, false);
 
         ConfigurationManager.Scenario lScenario = TelverioLauncher.Instance.ConfigManager.Scenarios[name];
-        string lPath = pathPlatform + "/Scenarios/" + name + "/" + "Textures" + "/" + "Message" + "/";
+        string lPath = pathPlatform + "/Scenarios/" + name + "/Textures/Message/";
         TelverioTools.LoadTexture(lPath + TelverioLauncher.Instance.CurrentLanguage + "/" + lScenario.Message,
                                   lMessage);
 
@@ -551,7 +549,7 @@ public class ScenarioManager : MonoBehaviour
         Texture2D lMessage = new Texture2D(MessageSize.Width, MessageSize.Height, TextureFormat.ARGB32, false);
 
         ConfigurationManager.Scenario lScenario = TelverioLauncher.Instance.ConfigManager.Scenarios[name];
-        string lPath = pathPlatform + "/Scenarios/" + name + "/" + "Textures" + "/" + "Commun" + "/";
+        string lPath = pathPlatform + "/Scenarios/" + name + "/Textures/Commun/";
         TelverioTools.LoadTexture(lPath + TelverioLauncher.Instance.CurrentLanguage + "/" + nameTex,
                                   lMessage);
         
@@ -571,7 +569,7 @@ public class ScenarioManager : MonoBehaviour
         ConfigurationManager.ScenarioCountrySample lCountrySample =
             lScenario.Countries[TelverioLauncher.Instance.CurrentLanguage];
         ConfigurationManager.ScenarioSample lSolution = lCountrySample.Samples[lSolutionName];
-        string lPath = pathPlatform + "/Scenarios/" + name + "/" + "Textures" + "/" + "Message" + "/";
+        string lPath = pathPlatform + "/Scenarios/" + name + "/Textures/Message/";
         TelverioTools.LoadTexture(
             lPath + TelverioLauncher.Instance.CurrentLanguage + "/" + lSolution.MessagePath, lMessage);
 
@@ -602,8 +600,7 @@ public class ScenarioManager : MonoBehaviour
             lCatalogType.Solutions[lScenarioSolution.Name];
 
         string lPath = pathPlatform + "/Catalogue/" +
-                       TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/" + lCatalogType.Name + "/" +
-                       "Textures" + "/Thumbnail/";
+                       TelverioLauncher.Instance.ConfigManager.ActiveCatalog.Name + "/" + lCatalogType.Name + "/Textures/Thumbnail/";
         TelverioTools.LoadTexture(lPath + TelverioLauncher.Instance.CurrentLanguage + "/" + lCatalogSolution.IconPath, lIcon);
         Debug.Log("Path solution => " + lPath + TelverioLauncher.Instance.CurrentLanguage + "/" + lCatalogSolution.IconPath);
         mSolutionIcons[lSolutionName] = lIcon;
